@@ -272,16 +272,13 @@ public class LevelManage : MonoBehaviour {
 	
 	public int isOpen {get {
 			int passValue = 0;
-			// The -5 default is always overwritten below, so a missing levelOpen-5 key still reads
-			// as closed.
+			// The -5 level is open unless a saved levelOpen-5 key says otherwise.
 			if(levelValue == -5){
 				passValue = 1;
 			}
 			string passString = "levelOpen"+levelValue.ToString();
 			if(PlayerPrefs.HasKey(passString)) {
 				passValue = PlayerPrefs.GetInt(passString);
-			}else {
-				passValue = 0;
 			}
 			return passValue;
 		}

@@ -27,6 +27,12 @@ namespace UnityEngine
 
 		public static string sceneName { get; private set; }
 
+		/// <summary>The objects of the scene, in the order they were made.</summary>
+		public static List<GameObject> Objects()
+		{
+			return new List<GameObject>(objects);
+		}
+
 		internal static double Now { get { return frame * (double)step; } }
 
 		/// <summary>Scenes are numbered in the order they are added.</summary>

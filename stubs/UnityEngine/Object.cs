@@ -80,7 +80,7 @@ namespace UnityEngine
 			if (array != null)
 			{
 				Array copy = (Array)array.Clone();
-				for (int i = 0; i < copy.Length; i++)
+				for (int i = 0; array.Rank == 1 && i < copy.Length; i++)
 					copy.SetValue(Remap(array.GetValue(i), map), i);
 				return copy;
 			}
