@@ -31,15 +31,12 @@ public class TileCondition : MonoBehaviour {
 	static string[] patternName = new string[]{"AllHonors", "FullFlush", "AllPungs", "HalfFlush"};
 	static int[] patternRank = new int[]{11, 22, 49, 50};
 
-	// how many of each tile the group holds, by suit and number
-	int[,] counts = new int[4, 10];
-
 	public void FindCruuect () {
 		String1 = string.Empty;
 		String2 = string.Empty;
 		String3 = string.Empty;
 		String4 = string.Empty;
-		counts = new int[4, 10];
+		int[,] counts = new int[4, 10];
 		List<int> suits = PickSuits ();
 
 		if (tileUnion.Length == 13 && Random.Range (0, 10) == 0) {
@@ -56,12 +53,12 @@ public class TileCondition : MonoBehaviour {
 		} else {
 			int size = tileUnion.Length + 1;
 			if (size % 3 == 2) {
-				AddRandomSet (suits, 2);
+				AddRandomSet (counts, suits, 2);
 			}
 			for (int i = 0; i < size / 3; i++) {
-				AddRandomSet (suits, 3);
+				AddRandomSet (counts, suits, 3);
 			}
-			TakeOutRandomTile ();
+			TakeOutRandomTile (counts);
 		}
 
 		listUnion = TilesOf (counts);
@@ -78,7 +75,7 @@ public class TileCondition : MonoBehaviour {
 	/// one sets String3 and String4.
 	/// </summary>
 	public void CheckTheSameAchieve () {
-		if (tileUnion.Length != 13) {
+		if (listUnion.Count != 13) {
 			return;
 		}
 		for (int i = 0; i < patternName.Length; i++) {
@@ -116,6 +113,7 @@ public class TileCondition : MonoBehaviour {
 			return suitsUsed == 2 && used[3];
 		}
 		// AllPungs: one awaited tile completes the group as pungs and a pair
+		int[,] counts = CountsOf (listUnion);
 		foreach (StackDetail sd in listListen) {
 			int suit = System.Array.IndexOf (tileString, sd.tileName);
 			counts[suit, sd.tileNumber]++;
@@ -154,7 +152,7 @@ public class TileCondition : MonoBehaviour {
 	}
 
 	// a pair (2), or a pung or chow (3), never more than four of a tile
-	void AddRandomSet (List<int> suits, int length) {
+	static void AddRandomSet (int[,] counts, List<int> suits, int length) {
 		while (true) {
 			int suit = suits[Random.Range (0, suits.Count)];
 			if (length == 3 && suit != 3 && Random.Range (0, 2) == 0) {
@@ -175,14 +173,16 @@ public class TileCondition : MonoBehaviour {
 		}
 	}
 
-	void TakeOutRandomTile () {
+	static void TakeOutRandomTile (int[,] counts) {
 		List<StackDetail> tiles = TilesOf (counts);
 		StackDetail taken = tiles[Random.Range (0, tiles.Count)];
 		counts[System.Array.IndexOf (tileString, taken.tileName), taken.tileNumber]--;
 	}
 
 	// every tile held fewer than four times that makes the group complete
-	List<StackDetail> FindListen () {
+	internal List<StackDetail> FindListen () {
+		int[,] counts = CountsOf (listUnion);
+		int size = listUnion.Count;
 		List<StackDetail> listen = new List<StackDetail>();
 		for (int suit = 0; suit < 4; suit++) {
 			for (int number = 1; number <= MaxNumber (suit); number++) {
@@ -190,7 +190,7 @@ public class TileCondition : MonoBehaviour {
 					continue;
 				}
 				counts[suit, number]++;
-				if (IsComplete (counts, (tileUnion.Length + 1) % 3 == 2) || (tileUnion.Length == 13 && IsSevenPairs (counts))) {
+				if (IsComplete (counts, (size + 1) % 3 == 2) || (size == 13 && IsSevenPairs (counts))) {
 					listen.Add (NewDetail (suit, number));
 				}
 				counts[suit, number]--;
@@ -255,6 +255,14 @@ public class TileCondition : MonoBehaviour {
 			}
 		}
 		return list;
+	}
+
+	static int[,] CountsOf (List<StackDetail> tiles) {
+		int[,] counts = new int[4, 10];
+		foreach (StackDetail sd in tiles) {
+			counts[System.Array.IndexOf (tileString, sd.tileName), sd.tileNumber]++;
+		}
+		return counts;
 	}
 
 	static StackDetail NewDetail (int suit, int number) {
