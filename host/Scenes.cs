@@ -241,7 +241,7 @@ public static class Scenes {
 	}
 
 	static void OptionPanel (Transform root, UISprite filter) {
-		Option option = Node("Option", root, 0, -560).AddComponent<Option>();
+		Option option = Node("Option", root, 0, -180).AddComponent<Option>();
 		option.fliterScene = filter;
 		option.soundVolume = Node("SoundSlider", option.transform, -100, 0).AddComponent<UISlider>();
 		option.fliterControl = Node("FilterSlider", option.transform, 0, 0).AddComponent<UISlider>();
