@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,7 +13,7 @@ public class GameTests {
 		Assert.True(Play.Until(() => Play.Scene == "easy", 3));
 		MainControl control = Play.Get<MainControl>("MainControl");
 		Assert.True(Play.Until(() => control.showList.Count == 5, 1));
-		Play.ClearAll(Play.TapAwaitedEasy, 200);
+		Assert.True(Play.ClearAll(Play.TapAwaitedEasy, Play.SceneIs("MainScene"), 200));
 		Assert.Equal("MainScene", Play.Scene);
 		Assert.Equal(1, PlayerPrefs.GetInt("levelPass-5"));
 		Assert.Equal(1, PlayerPrefs.GetInt("levelOpen-4"));
@@ -25,7 +27,7 @@ public class GameTests {
 		Play.Restart();
 		Play.Tap("Level0N");
 		Assert.True(Play.Until(() => Play.Scene == "normal", 4));
-		Play.ClearAll(Play.TapAwaitedHard, 300);
+		Assert.True(Play.ClearAll(Play.TapAwaitedHard, Play.SceneIs("MainScene"), 300));
 		Assert.Equal("MainScene", Play.Scene);
 		Assert.Equal(1, PlayerPrefs.GetInt("levelPass0normal"));
 		Assert.Equal(1, PlayerPrefs.GetInt("levelOpen1"));
@@ -78,5 +80,76 @@ public class GameTests {
 			Assert.All(row.tiles, tile => Assert.False(string.IsNullOrEmpty(tile.spriteName)));
 		}
 		Assert.False(PlayerPrefs.HasKey("levelPass21"));
+	}
+
+	[Theory]
+	[InlineData("Level5", "levelOpen6", "levelOpen11")]
+	[InlineData("Level25", "levelOpen26", "levelOpen36")]
+	[InlineData("Level0H", "levelOpen21", "levelPass0hard")]
+	public void ClearingALevelOpensTheLevelsItLeadsTo (string button, string opened, string alsoSaved) {
+		Play.Fresh("levelOpen0", "levelOpen5", "levelOpen25");
+		Play.Tap(button);
+		Assert.True(Play.Until(() => Play.Scene != "MainScene", 4));
+		Assert.True(Play.ClearAll(Play.TapAwaitedHard, () => PlayerPrefs.HasKey(opened), 400));
+		Assert.Equal(1, PlayerPrefs.GetInt(alsoSaved));
+	}
+
+	[Fact]
+	public void Job7_RandomLevelGivesBonusTimeAndTheGroupAboveDropsDown () {
+		Play.Fresh("levelOpen11");
+		Play.Tap("Level11");
+		Assert.True(Play.Until(() => Play.Scene == "normal", 4));
+		MainControlHard control = Play.Get<MainControlHard>("MainControlHard");
+		Assert.True(Play.Until(() => control.showList.Count == 2, 30));
+		GameObject older = control.showList.Keys.First();
+		GameObject newer = control.showList.Keys.Last();
+		List<StackDetail> awaited = control.showList[newer];
+		float newerY = 0;
+		foreach (StackDetail sd in awaited) {
+			newerY = newer.transform.localPosition.y;
+			Play.Tap(sd.nameAndNum);
+		}
+		Assert.False(newer.activeSelf);
+		Assert.True(older.activeSelf);
+		GameObject bonus = Host.Find("BonusLine", false);
+		Assert.EndsWith(" s", bonus.GetComponent<timeline>().timeShow.text);
+		Host.Wait(0.5f);
+		Assert.Equal(newerY, older.transform.localPosition.y, 0);
+		Assert.True(bonus.GetComponent<timeline>().timeFlow.fillAmount < 1);
+		Assert.Contains("[sound] dropdown", Play.output.ToString());
+	}
+
+	[Fact]
+	public void Job8_ClearedPatternGroupIsRecorded () {
+		Play.Fresh("levelOpen0");
+		Play.Tap("Level0H");
+		Assert.True(Play.Until(() => Play.Scene == "hard", 4));
+		MainControlHard control = Play.Get<MainControlHard>("MainControlHard");
+		List<TileCondition> patterns = control.instanceArray.Select(go => go.GetComponent<TileCondition>()).Where(tc => tc.achievePoint <= 78).ToList();
+		Assert.NotEmpty(patterns);
+		Func<TileCondition> recorded = () => patterns.FirstOrDefault(tc => PlayerPrefs.HasKey("MatchDetail" + tc.String1));
+		Assert.True(Play.ClearAll(Play.TapAwaitedHard, () => recorded() != null, 300));
+		TileCondition group = recorded();
+		Assert.Contains(patterns, tc => tc.String1 == group.String1 && PlayerPrefs.GetString("MatchDetail" + tc.String1) == tc.String2);
+		Assert.Equal(System.DateTime.Now.ToString("yyyy/MM/dd"), PlayerPrefs.GetString("MatchDetailDate" + group.String1));
+		Assert.Equal(1, PlayerPrefs.GetInt("MatchDetailTime" + group.String1));
+	}
+
+	[Fact]
+	public void Job15_DisplayShowsStageClockAndScore () {
+		Play.Fresh();
+		Play.Tap("Practice2");
+		Assert.True(Play.Until(() => Play.Scene == "easy", 2.5f));
+		Host.Wait(12);
+		GUIM guim = Play.Get<GUIM>("GUIM");
+		Assert.Equal("1", guim.stageShow[0].spriteName);
+		Assert.False(guim.stageShow[1].gameObject.activeSelf);
+		int seconds = (int)Time.time;
+		Assert.Equal(new[] { seconds % 10, seconds / 10 % 6 }.Select(d => d.ToString()), guim.timeShow.Take(2).Select(s => s.spriteName));
+		guim.StartCoroutine(guim.StepByStepAddScore(12));
+		Host.Wait(0.5f);
+		Assert.Equal("1", guim.scoreShow[6].spriteName);
+		Assert.Equal("2", guim.scoreShow[7].spriteName);
+		Assert.True(guim.scoreShow[6].gameObject.activeSelf);
 	}
 }

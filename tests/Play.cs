@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +13,7 @@ using Xunit;
 static class Play {
 
 	public static StringWriter output;
+	static Dictionary<FieldInfo, object> initial;
 
 	/// <summary>A first start: empty PlayerPrefs file, then the program starts as a new process would.</summary>
 	public static void Fresh (params string[] savedKeys) {
@@ -19,9 +23,23 @@ static class Play {
 
 	/// <summary>The program starts again over the same PlayerPrefs file; static fields begin anew.</summary>
 	public static void Restart (params string[] savedKeys) {
-		foreach (Type type in typeof(MainControl).Assembly.GetTypes()) {
-			if (type.TypeInitializer != null && !type.ContainsGenericParameters) {
-				type.TypeInitializer.Invoke(null, null);
+		if (initial == null) {
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(MainControl).Assembly.GetTypes()) {
+				if (!type.ContainsGenericParameters) {
+					RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+						if (!field.IsLiteral && !field.IsInitOnly) {
+							initial[field] = field.GetValue(null);
+						}
+					}
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> pair in initial) {
+			pair.Key.SetValue(null, pair.Value);
+			if (pair.Value is IList && !(pair.Value is Array)) {
+				((IList)pair.Value).Clear();
 			}
 		}
 		UnityEngine.Random.source = new System.Random(7);
@@ -88,14 +106,12 @@ static class Play {
 		return false;
 	}
 
-	/// <summary>Clears every group as it comes, until the scene changes.</summary>
-	public static void ClearAll (Func<bool> tapAwaited, float seconds) {
-		string scene = Scene;
-		Until(() => {
-			if (Scene == scene) {
-				tapAwaited();
-			}
-			return Scene != scene;
-		}, seconds);
+	/// <summary>Clears every group as it comes, until done.</summary>
+	public static bool ClearAll (Func<bool> tapAwaited, Func<bool> done, float seconds) {
+		return Until(() => done() || !tapAwaited() && done(), seconds);
+	}
+
+	public static Func<bool> SceneIs (string scene) {
+		return () => Scene == scene;
 	}
 }
