@@ -143,7 +143,8 @@ public static class Scenes {
 		Button("SaveFilter", setting.transform, 40, -60).AddComponent<UIButton>().onClick.Add(dimming.SaveSetting);
 
 		// the achievements table and its buttons
-		GameObject table = Node("AchievementTable", root, 0, -100);
+		Transform area = Node("AchievementArea", root, 0, -100).transform;
+		GameObject table = Node("AchievementTable", area, 0, 0);
 		setting.mainTable = table.AddComponent<UITable>();
 		TileShow tileShow = table.AddComponent<TileShow>();
 		foreach (string pattern in new string[] { "AllHonors", "SevenPairs", "FullFlush", "AllPungs", "HalfFlush" }) {
@@ -161,8 +162,8 @@ public static class Scenes {
 		GameObject viewport = new GameObject("UIViewport");
 		viewport.AddComponent<Camera>();
 		UIViewport viewportCamera = viewport.AddComponent<UIViewport>();
-		viewportCamera.topLeft = Node("TopLeft", table.transform, -300, 50).transform;
-		viewportCamera.bottomRight = Node("BottomRight", table.transform, 300, -450).transform;
+		viewportCamera.topLeft = Node("TopLeft", area, -300, 50).transform;
+		viewportCamera.bottomRight = Node("BottomRight", area, 300, -450).transform;
 
 		Button("Rate", root, -200, -600).AddComponent<Rate>().audioSource = click;
 		Button("PlaySound", root, -100, -600).AddComponent<PlaySound>().firstSound = new AudioClip("music");

@@ -161,7 +161,7 @@ public class MenuTests {
 		Camera cam = Play.Get<Camera>("UIViewport");
 		Assert.Equal(60f / 720, cam.rect.x, 4);
 		Assert.Equal(500f / 1280, cam.rect.height, 4);
-		Play.Get<Transform>("AchievementTable").localPosition = new Vector3(0, 0, 0);
+		Play.Get<Transform>("AchievementArea").localPosition = new Vector3(0, 0, 0);
 		Host.Wait(0.1f);
 		Assert.Equal(190f / 1280, cam.rect.y, 4);
 		Play.Get<Transform>("TopLeft").gameObject.SetActive(false);

@@ -129,12 +129,27 @@ namespace UnityEngine
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		/// <summary>Awake runs for the components that become active for the first time.</summary>
+		/// <summary>
+		/// Awake runs for the components that become active for the first time; deactivating stops
+		/// the coroutines of the hierarchy.
+		/// </summary>
 		public void SetActive(bool value)
 		{
 			active = value;
 			if (value)
 				Engine.Wake(this);
+			else
+				Engine.coroutines.ForEach(co => co.done |= IsAncestorOf(co.owner.transform));
+		}
+
+		bool IsAncestorOf(Transform t)
+		{
+			for (; t != null; t = t.parent)
+			{
+				if (t == transform)
+					return true;
+			}
+			return false;
 		}
 
 		public T GetComponent<T>() where T : class
