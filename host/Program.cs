@@ -16,9 +16,11 @@ public static class Host {
 		}
 	}
 
+	/// <summary>Loads MainScene and shows its first frame.</summary>
 	public static void Start () {
 		Scenes.Register();
 		Engine.Load("MainScene");
+		Engine.Frame();
 	}
 
 	/// <summary>tap NAME, wait SECONDS, slide NAME VALUE or show.</summary>
@@ -60,13 +62,9 @@ public static class Host {
 			return;
 		}
 		BoxCollider box = go.GetComponent<BoxCollider>();
-		Vector3 point = box != null ? go.transform.position + Vector3.Scale(Scale(go.transform), box.center) : go.transform.position;
+		Vector3 point = box != null ? go.transform.position + Vector3.Scale(go.transform.lossyScale, box.center) : go.transform.position;
 		Engine.Press(Camera.main.WorldToScreenPoint(point));
 		Engine.Frame();
-	}
-
-	static Vector3 Scale (Transform t) {
-		return t.parent == null ? t.localScale : Vector3.Scale(Scale(t.parent), t.localScale);
 	}
 
 	/// <summary>The first active object of that name, if asked one that has a collider.</summary>

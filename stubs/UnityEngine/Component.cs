@@ -116,7 +116,7 @@ namespace UnityEngine
 				value.children.Add(this);
 		}
 
-		internal Vector3 lossyScale
+		public Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}

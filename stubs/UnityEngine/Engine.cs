@@ -174,7 +174,7 @@ namespace UnityEngine
 			if (go != null)
 			{
 				go.transform.Attach(null);
-				foreach (Transform t in go.GetComponentsInChildrenAll())
+				foreach (Transform t in go.Hierarchy())
 				{
 					t.gameObject.destroyed = true;
 					objects.Remove(t.gameObject);
@@ -225,17 +225,6 @@ namespace UnityEngine
 			{
 				Console.WriteLine("[error] " + e);
 			}
-		}
-	}
-
-	static class TransformWalk
-	{
-		internal static List<Transform> GetComponentsInChildrenAll(this GameObject go)
-		{
-			List<Transform> all = new List<Transform> { go.transform };
-			for (int i = 0; i < all.Count; i++)
-				all.AddRange(all[i].children);
-			return all;
 		}
 	}
 

@@ -142,6 +142,15 @@ namespace UnityEngine
 				Engine.coroutines.ForEach(co => co.done |= IsAncestorOf(co.owner.transform));
 		}
 
+		/// <summary>This object and all below it, active or not.</summary>
+		internal List<Transform> Hierarchy()
+		{
+			List<Transform> all = new List<Transform> { transform };
+			for (int i = 0; i < all.Count; i++)
+				all.AddRange(all[i].children);
+			return all;
+		}
+
 		bool IsAncestorOf(Transform t)
 		{
 			for (; t != null; t = t.parent)
