@@ -233,12 +233,16 @@ public static class Scenes {
 		return digits;
 	}
 
-	static Texture[] DigitTextures () {
-		Texture[] textures = new Texture[10];
+	/// <summary>The digits of a GUIM or GUIMHard display, and the ten textures named by digit.</summary>
+	static void Display (Transform display, out Texture[] scoreNumber, out UISprite[] stageShow, out UISprite[] scoreShow, out UISprite[] timeShow, out UISprite[] commaShow) {
+		scoreNumber = new Texture[10];
 		for (int i = 0; i < 10; i++) {
-			textures[i] = new Texture(i.ToString());
+			scoreNumber[i] = new Texture(i.ToString());
 		}
-		return textures;
+		stageShow = Digits("Stage", display, 0, 3);
+		scoreShow = Digits("Score", display, -50, 8);
+		timeShow = Digits("Time", display, -100, 4);
+		commaShow = Digits("Comma", display, -150, 2);
 	}
 
 	static void OptionPanel (Transform root, UISprite filter) {
@@ -254,11 +258,7 @@ public static class Scenes {
 		UISprite filter = Filter(root);
 		GameObject display = Node("GUIM", root, 0, 600);
 		GUIM guim = display.AddComponent<GUIM>();
-		guim.scoreNumber = DigitTextures();
-		guim.stageShow = Digits("Stage", display.transform, 0, 3);
-		guim.scoreShow = Digits("Score", display.transform, -50, 8);
-		guim.timeShow = Digits("Time", display.transform, -100, 4);
-		guim.commaShow = Digits("Comma", display.transform, -150, 2);
+		Display(display.transform, out guim.scoreNumber, out guim.stageShow, out guim.scoreShow, out guim.timeShow, out guim.commaShow);
 
 		GameObject main = Node("MainControl", root, 0, 0);
 		main.AddComponent<AudioSource>();
@@ -297,11 +297,7 @@ public static class Scenes {
 		UISprite filter = Filter(root);
 		GameObject display = Node("GUIMHard", root, 0, 600);
 		GUIMHard guim = display.AddComponent<GUIMHard>();
-		guim.scoreNumber = DigitTextures();
-		guim.stageShow = Digits("Stage", display.transform, 0, 3);
-		guim.scoreShow = Digits("Score", display.transform, -50, 8);
-		guim.timeShow = Digits("Time", display.transform, -100, 4);
-		guim.commaShow = Digits("Comma", display.transform, -150, 2);
+		Display(display.transform, out guim.scoreNumber, out guim.stageShow, out guim.scoreShow, out guim.timeShow, out guim.commaShow);
 
 		GameObject main = Node("MainControlHard", root, 0, 0);
 		main.AddComponent<AudioSource>();
