@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -62,8 +61,14 @@ namespace UnityEngine
 			suspendAwake++;
 			sceneBuilders[index]();
 			suspendAwake--;
-			foreach (GameObject go in objects.ToArray())
-				Wake(go);
+			foreach (Component c in components.ToArray())
+			{
+				if (!c.awoken && c.gameObject.activeInHierarchy)
+				{
+					c.awoken = true;
+					Call(c, "Awake");
+				}
+			}
 		}
 
 		/// <summary>Takes the object and its children out of the scene, to be copied by Instantiate.</summary>
