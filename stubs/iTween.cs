@@ -51,19 +51,26 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void Pause (GameObject target) {
-		foreach (iTween tween in target.GetComponentsInChildren<iTween>()) {
-			if (tween.gameObject == target) {
-				tween.paused = true;
-			}
+		foreach (iTween tween in TweensOn(target)) {
+			tween.paused = true;
 		}
 	}
 
 	public static void Resume (GameObject target) {
-		foreach (iTween tween in target.GetComponentsInChildren<iTween>()) {
-			if (tween.gameObject == target) {
-				tween.paused = false;
+		foreach (iTween tween in TweensOn(target)) {
+			tween.paused = false;
+		}
+	}
+
+	/// <summary>The tweens on this object, whether it is active or not.</summary>
+	static List<iTween> TweensOn (GameObject target) {
+		List<iTween> found = new List<iTween>();
+		foreach (Component c in target.components) {
+			if (c is iTween) {
+				found.Add((iTween)c);
 			}
 		}
+		return found;
 	}
 
 	static void Launch (GameObject target, Hashtable args, bool scale) {
@@ -99,7 +106,7 @@ public class iTween : MonoBehaviour {
 	/// <summary>At its start a tween takes over from a running one of the same kind on this object.</summary>
 	void Begin () {
 		begun = true;
-		foreach (iTween other in GetComponentsOnObject()) {
+		foreach (iTween other in TweensOn(gameObject)) {
 			if (other != this && other.begun && other.scale == scale) {
 				other.Finish(false);
 			}
@@ -113,16 +120,6 @@ public class iTween : MonoBehaviour {
 			if (args.ContainsKey("y")) target.y = Convert.ToSingle(args["y"]);
 			if (args.ContainsKey("z")) target.z = Convert.ToSingle(args["z"]);
 		}
-	}
-
-	List<iTween> GetComponentsOnObject () {
-		List<iTween> found = new List<iTween>();
-		foreach (iTween tween in tweens) {
-			if (tween.gameObject == gameObject) {
-				found.Add(tween);
-			}
-		}
-		return found;
 	}
 
 	void Update () {
