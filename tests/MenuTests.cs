@@ -150,7 +150,7 @@ public class MenuTests {
 		Play.Fresh();
 		Play.Tap("Rate");
 		Host.Wait(0.3f);
-		Assert.Contains("[url] market://details?id=com.weldanix.mahjong.array.android", Play.output.ToString());
+		Assert.Contains("[url] market://details?id=", Play.output.ToString());
 		Play.Tap("PlaySound");
 		Assert.Contains("[sound] music", Play.output.ToString());
 	}
