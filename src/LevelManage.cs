@@ -148,11 +148,11 @@ public class LevelManage : MonoBehaviour {
 							// survives a restart.
 							PlayerPrefs.SetInt("ENNormal", WatchAd.enternormalNumber);
 						}
-						this.GetComponent<AudioSource>().PlayOneShot(clickSound,clickSound.length);
+						this.GetComponent<AudioSource>().PlayOneShot(clickSound);
 						this.GetComponent<AudioSource>().pitch = 1f;
 						StartCoroutine(OnClickEnter());
 					}else{
-						this.GetComponent<AudioSource>().PlayOneShot(nomoretimesSound,nomoretimesSound.length);
+						this.GetComponent<AudioSource>().PlayOneShot(nomoretimesSound);
 						this.GetComponent<AudioSource>().pitch = 1f;
 					}
 				}
@@ -166,23 +166,23 @@ public class LevelManage : MonoBehaviour {
 						if(isHard && !isNormal) {
 							PlayerPrefs.SetInt("ENHard", WatchAd.enterhardNumber);
 						}
-						this.GetComponent<AudioSource>().PlayOneShot(clickSound,clickSound.length);
+						this.GetComponent<AudioSource>().PlayOneShot(clickSound);
 						this.GetComponent<AudioSource>().pitch = 1f;
 						StartCoroutine(OnClickEnter());
 					}else{
-						this.GetComponent<AudioSource>().PlayOneShot(nomoretimesSound,nomoretimesSound.length);
+						this.GetComponent<AudioSource>().PlayOneShot(nomoretimesSound);
 						this.GetComponent<AudioSource>().pitch = 1f;	
 					}
 				}
 			}else {
 
 				StartCoroutine(OnClickEnter());
-				this.GetComponent<AudioSource>().PlayOneShot(clickSound,clickSound.length);
+				this.GetComponent<AudioSource>().PlayOneShot(clickSound);
 				this.GetComponent<AudioSource>().pitch = 1f;
 			}
 		}else {
 
-			this.GetComponent<AudioSource>().PlayOneShot(clickSound,clickSound.length);
+			this.GetComponent<AudioSource>().PlayOneShot(clickSound);
 			this.GetComponent<AudioSource>().pitch = 1f;
 			StartCoroutine(OnClickEnter());
 		}

@@ -25,7 +25,7 @@ public class MainClick : MonoBehaviour {
 			ishide = true;
 		}
 		this.gameObject.GetComponent<BoxCollider>().enabled = false;
-		this.GetComponent<AudioSource>().PlayOneShot(clickSound, clickSound.length);
+		this.GetComponent<AudioSource>().PlayOneShot(clickSound);
 		this.GetComponent<AudioSource>().pitch = 1f;
 		this.gameObject.GetComponent<BoxCollider>().enabled = true;
 		if(this.gameObject.name == "SortOut"){

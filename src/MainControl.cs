@@ -143,7 +143,7 @@ public class MainControl : MonoBehaviour
 	// remaining failed time
 	IEnumerator FailedRun()
 	{
-		GetComponent<AudioSource>().PlayOneShot(failedSound,failedSound.length) ;
+		GetComponent<AudioSource>().PlayOneShot(failedSound) ;
 		GetComponent<AudioSource>().pitch = 1f ;
 	
 		float runtime = 0f ;
@@ -284,7 +284,7 @@ public class MainControl : MonoBehaviour
 				if(gametile == "bamboo" || gametile == "dot" || gametile == "wan"|| gametile == "word")
 				{
 					// sound effect
-					GetComponent<AudioSource>().PlayOneShot(touchTile,touchTile.length) ;
+					GetComponent<AudioSource>().PlayOneShot(touchTile) ;
 					GetComponent<AudioSource>().pitch = 1f ;
 					
 					StackDetail touchsd = tileHit.collider.gameObject.GetComponent<StackTile>().SD ;
@@ -306,7 +306,7 @@ public class MainControl : MonoBehaviour
 		
 		if(! isplayed)
 		{
-			GetComponent<AudioSource>().PlayOneShot(clearSound,clearSound.length) ;
+			GetComponent<AudioSource>().PlayOneShot(clearSound) ;
 			isplayed = true ;
 		}
 		
@@ -667,7 +667,7 @@ public class MainControl : MonoBehaviour
 
 		// sound effect
 		GetComponent<AudioSource>().volume = 1f ;
-		GetComponent<AudioSource>().PlayOneShot(completedSound,completedSound.length) ;
+		GetComponent<AudioSource>().PlayOneShot(completedSound) ;
 		GetComponent<AudioSource>().pitch = 1f ;
 		
 		yield return new WaitForSeconds(1.25f) ;

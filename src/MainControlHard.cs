@@ -392,7 +392,7 @@ public class MainControlHard : MonoBehaviour{
 			instanceArray [showNumber].SetActive (true);
 			iTween.MoveTo (instanceArray [showNumber], iTween.Hash ("y", point2, "islocal", true, "time", passFloat, "easeType", iTween.EaseType.easeInQuint, "loopType", "none"));
 			yield return new WaitForSeconds(passFloat);
-			GetComponent<AudioSource>().PlayOneShot(standbySound,standbySound.length);
+			GetComponent<AudioSource>().PlayOneShot(standbySound);
 			GetComponent<AudioSource>().pitch=1;
 			instanceArray[showNumber].GetComponent<TileCondition>().isStandBy=false;
 			showNumber++;
@@ -424,7 +424,7 @@ public class MainControlHard : MonoBehaviour{
 				if(instanceArray[i].transform.localPosition.y > goalPoint){//populate miss detail in this if();
 					faildetailArray[missgroupNumber]=instanceArray[i].GetComponent<TileCondition>().tileUnion;
 					faildetailListen[missgroupNumber]=instanceArray[i].GetComponent<TileCondition>().listListen;
-					GetComponent<AudioSource>().PlayOneShot(missSound,missSound.length);
+					GetComponent<AudioSource>().PlayOneShot(missSound);
 					GetComponent<AudioSource>().pitch=1;
 					showList.Remove(instanceArray[i]);
 					// Frees the bottom tiles that were held only for this missed group, so they
@@ -455,7 +455,7 @@ public class MainControlHard : MonoBehaviour{
 		notFinished.SetActive (true);
 		notFinished.GetComponent<TweenPosition> ().enabled = true;
 		notFinished.GetComponent<TweenScale> ().enabled = true;
-		GetComponent<AudioSource> ().PlayOneShot (notclearSound, notclearSound.length);
+		GetComponent<AudioSource> ().PlayOneShot (notclearSound);
 		GetComponent<AudioSource> ().pitch = 1;
 		yield return new WaitForSeconds (3f);
 		// The "did not pass" metadata is set only when the miss count equals the limit exactly.
@@ -477,7 +477,7 @@ public class MainControlHard : MonoBehaviour{
 		yield return new WaitForSeconds (1.5f);
 		finished.SetActive (true);
 		finished.GetComponent<TweenPosition> ().enabled = true;
-		GetComponent<AudioSource> ().PlayOneShot (clearSound, clearSound.length);
+		GetComponent<AudioSource> ().PlayOneShot (clearSound);
 		GetComponent<AudioSource> ().pitch = 1;
 		if(isnormalPractice){
 			// Clearing a practice level refills entries. A count above 1 jumps to the max, and a
@@ -641,7 +641,7 @@ public class MainControlHard : MonoBehaviour{
 		failcycle.SetActive (true);
 
 		runtimeLabel  =failcycle.GetComponent<failedruntimeShow>().runtimeLlabel;
-		GetComponent<AudioSource> ().PlayOneShot (failedSound, failedSound.length);
+		GetComponent<AudioSource> ().PlayOneShot (failedSound);
 		GetComponent<AudioSource> ().pitch = 1;
 		float runtime = 0;
 		float remaintime = 0;
@@ -712,7 +712,7 @@ public class MainControlHard : MonoBehaviour{
 				string tempString=tileHit.collider.gameObject.name.Substring(0,tempint-1);
 				if(tempString=="bamboo"||tempString=="dot"||tempString=="wan"||tempString=="word")
 				{
-					GetComponent<AudioSource>().PlayOneShot(touchTile,touchTile.length);
+					GetComponent<AudioSource>().PlayOneShot(touchTile);
 					GetComponent<AudioSource>().pitch=1;
 					StackDetail tempsd=tileHit.collider.gameObject.GetComponent<StackTile>().SD;
 					ListenedManager(tempsd,tileHit.collider.gameObject);
@@ -872,7 +872,7 @@ public class MainControlHard : MonoBehaviour{
 		}
 		bonusline.SetActive (true);
 		if (showList.Count != 0) {
-			GetComponent<AudioSource>().PlayOneShot(bonusSound,bonusSound.length);
+			GetComponent<AudioSource>().PlayOneShot(bonusSound);
 			GetComponent<AudioSource>().pitch=bonusTime;
 			GetComponent<AudioSource>().loop=true;
 		}
@@ -1092,7 +1092,7 @@ public class MainControlHard : MonoBehaviour{
 					tempFloat=temporginalListGameObjectList[step].transform.localPosition.y-allvectorArray[step].y;
 					iTween.MoveTo(temporginalListGameObjectList[step],iTween.Hash("y",temporginalListGameObjectList[step].transform.localPosition.y-tempFloat,"islocal",true,"time",stepTime,"easeType",iTween.EaseType.easeOutBounce,"loopType","none"));
 					yield return new WaitForSeconds(stepTime);
-					GetComponent<AudioSource>().PlayOneShot(dropdownSound,dropdownSound.length);
+					GetComponent<AudioSource>().PlayOneShot(dropdownSound);
 					GetComponent<AudioSource>().pitch=1;
 				}
 			}
@@ -1108,7 +1108,7 @@ public class MainControlHard : MonoBehaviour{
 			}
 			yield return new WaitForSeconds(stepTime);
 			if(isdownVoice){
-				GetComponent<AudioSource>().PlayOneShot(dropdownSound,dropdownSound.length);
+				GetComponent<AudioSource>().PlayOneShot(dropdownSound);
 				GetComponent<AudioSource>().pitch=1;
 			}
 		}
@@ -1162,7 +1162,7 @@ public class MainControlHard : MonoBehaviour{
 	/// s, once both tweens have ended.
 	/// </summary>
 	IEnumerator CompleteParticleTransform(GameObject go){
-		GetComponent<AudioSource>().PlayOneShot(completedSound,completedSound.length);
+		GetComponent<AudioSource>().PlayOneShot(completedSound);
 		GetComponent<AudioSource>().pitch=1;
 		GameObject parcle = Instantiate (particleComplete)as GameObject;
 		parcle.transform.parent = cameraParticle.transform;

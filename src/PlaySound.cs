@@ -8,7 +8,7 @@ public class PlaySound : MonoBehaviour {
 	/// Pitch is reset to 1 after the clip starts on this source.
 	/// </summary>
 	void OnClick () {
-		GetComponent<AudioSource>().PlayOneShot(firstSound, firstSound.length);
+		GetComponent<AudioSource>().PlayOneShot(firstSound);
 		GetComponent<AudioSource>().pitch = 1;
 	}
 

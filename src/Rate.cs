@@ -6,7 +6,7 @@ public class Rate : MonoBehaviour {
 	public AudioClip audioSource;
 	
 	void OnClick() {
-		GetComponent<AudioSource>().PlayOneShot(audioSource, audioSource.length);
+		GetComponent<AudioSource>().PlayOneShot(audioSource);
 		StartCoroutine (WaitTWEEN());
 	}
 	

@@ -10,7 +10,7 @@ public class enterPractice : MonoBehaviour {
     {
         // The pitch is set back to 1 after the click so later sounds from this source play at
         // normal pitch.
-        GetComponent<AudioSource>().PlayOneShot(clickSound, clickSound.length);
+        GetComponent<AudioSource>().PlayOneShot(clickSound);
         GetComponent<AudioSource>().pitch = 1;
         StartCoroutine(onclick());
     }

@@ -12,7 +12,7 @@ public class switch_No : MonoBehaviour {
 	/// </summary>
 	void OnClick () {
 		showSwitch.text = "NO";
-		GetComponent<AudioSource>().PlayOneShot(audioSource, audioSource.length);
+		GetComponent<AudioSource>().PlayOneShot(audioSource);
 		Setting.recordSwitch = false;
 		Debug.Log (Setting.recordSwitch);
 

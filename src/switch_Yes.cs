@@ -12,7 +12,7 @@ public class switch_Yes : MonoBehaviour {
 	/// </summary>
 	void OnClick () {
 		showSwitch.text = "YES";
-		GetComponent<AudioSource>().PlayOneShot(audioSource, audioSource.length);
+		GetComponent<AudioSource>().PlayOneShot(audioSource);
 		Setting.recordSwitch = true;
 		Debug.Log (Setting.recordSwitch);
 

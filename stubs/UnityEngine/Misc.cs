@@ -70,8 +70,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length = 0.5f;
-
 		public AudioClip(string name)
 		{
 			this.name = name;
@@ -84,7 +82,7 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool loop;
 
-		public void PlayOneShot(AudioClip clip, float volumeScale)
+		public void PlayOneShot(AudioClip clip)
 		{
 			Console.WriteLine("[sound] " + clip.name);
 		}
