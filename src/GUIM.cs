@@ -32,7 +32,7 @@ public class GUIM : MonoBehaviour {
             timeShow[i].gameObject.SetActive(true);
             timeInt[i] = 0;
         }
-        for (int i = 1; i < 8; i++)
+        for (int i = 0; i < 7; i++)
         {
             scoreShow[i].gameObject.SetActive(false);
         }
@@ -76,9 +76,9 @@ public class GUIM : MonoBehaviour {
     {
         while (gameRun)
         {
-            timePass = Time.time;
+            timePass = Time.timeSinceLevelLoad;
             // time10 counts the seconds already shown, so at most one second is added per frame.
-            // Example: Time.time 3.2 with time10 3 gives 0.2, so no tick.
+            // Example: 3.2 s into the level with time10 3 gives 0.2, so no tick.
             timeFix = timePass - time10;
             if (timeFix >= 1)
             {

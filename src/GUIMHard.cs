@@ -35,7 +35,7 @@ public class GUIMHard : MonoBehaviour {
             timeShow[i].gameObject.SetActive(true);
             timeInt[i] = 0;
         }
-        for (int i = 1; i < 8; i++)
+        for (int i = 0; i < 7; i++)
         {
             scoreShow[i].gameObject.SetActive(false);
         }
@@ -73,7 +73,7 @@ public class GUIMHard : MonoBehaviour {
     {
         while (gameRun)
         {
-            timePass = Time.time;
+            timePass = Time.timeSinceLevelLoad;
             timeFix = timePass - time10;
             if (timeFix >= 1)
             {

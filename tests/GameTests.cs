@@ -138,14 +138,17 @@ public class GameTests {
 	[Fact]
 	public void Job15_DisplayShowsStageClockAndScore () {
 		Play.Fresh();
+		Host.Wait(20);
 		Play.Tap("Practice2");
 		Assert.True(Play.Until(() => Play.Scene == "easy", 2.5f));
-		Host.Wait(12);
 		GUIM guim = Play.Get<GUIM>("GUIM");
+		Host.Wait(0.1f);
+		Assert.True(guim.scoreShow[7].gameObject.activeSelf);
+		Assert.False(guim.scoreShow[0].gameObject.activeSelf);
+		Host.Wait(12);
 		Assert.Equal("1", guim.stageShow[0].spriteName);
 		Assert.False(guim.stageShow[1].gameObject.activeSelf);
-		int seconds = (int)Time.time;
-		Assert.Equal(new[] { seconds % 10, seconds / 10 % 6 }.Select(d => d.ToString()), guim.timeShow.Take(2).Select(s => s.spriteName));
+		Assert.Equal(new[] { "2", "1", "0" }, guim.timeShow.Take(3).Select(s => s.spriteName));
 		guim.StartCoroutine(guim.StepByStepAddScore(12));
 		Host.Wait(0.5f);
 		Assert.Equal("1", guim.scoreShow[6].spriteName);

@@ -26,6 +26,10 @@ public class MenuTests {
 		Assert.StartsWith("LOADING", Play.Get<UILabel>("Loading").text);
 		Assert.True(Play.Until(() => Play.Scene == "normal", 1));
 		Assert.Equal("LEVEL 1", Play.Get<UILabel>("LevelTop").text);
+		GUIMHard display = Play.Get<GUIMHard>("GUIMHard");
+		Host.Wait(0.1f);
+		Assert.True(display.scoreShow[7].gameObject.activeSelf);
+		Assert.Equal("0", display.timeShow[0].spriteName);
 	}
 
 	[Fact]

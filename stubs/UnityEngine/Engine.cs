@@ -34,6 +34,8 @@ namespace UnityEngine
 
 		internal static double Now { get { return frame * (double)step; } }
 
+		internal static double loadedAt;
+
 		/// <summary>Scenes are numbered in the order they are added.</summary>
 		public static void AddScene(string name, Action build)
 		{
@@ -57,6 +59,7 @@ namespace UnityEngine
 			loads.Clear();
 			destroyQueue.Clear();
 			sceneName = name;
+			loadedAt = Now;
 			Application.loadedLevel = index;
 			suspendAwake++;
 			sceneBuilders[index]();
@@ -283,6 +286,8 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get { return (float)Engine.Now; } }
+
+		public static float timeSinceLevelLoad { get { return (float)(Engine.Now - Engine.loadedAt); } }
 
 		public static float deltaTime { get { return Engine.step; } }
 	}
