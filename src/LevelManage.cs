@@ -190,10 +190,11 @@ public class LevelManage : MonoBehaviour {
 	
 
 	/// <summary>
-	/// Settings are pushed first, then the fade starts after 0.5 s, and the scene changes 1.45 s
-	/// later, about 1.95 s after the click.
+	/// The button takes no more clicks and the settings are pushed, then the fade starts after
+	/// 0.5 s, and the scene changes 1.45 s later, about 1.95 s after the click.
 	/// </summary>
 	IEnumerator OnClickEnter(){
+		this.gameObject.GetComponent<BoxCollider>().enabled = false;
 		Set ();
 		yield return new WaitForSeconds(0.5f);		
 		tweenFilter.GetComponent<TweenColor>().enabled = true;

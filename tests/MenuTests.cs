@@ -21,6 +21,8 @@ public class MenuTests {
 	public void Job2_EnteringALevelSpendsAnEntryAndLoads () {
 		Play.Fresh("levelOpen1");
 		Play.Tap("Level1");
+		Host.Wait(0.3f);
+		Play.Tap("Level1");
 		Assert.Equal(4, PlayerPrefs.GetInt("ENNormal"));
 		Assert.True(Play.Until(() => Play.Get<UILabel>("Loading") != null, 2.5f));
 		Assert.StartsWith("LOADING", Play.Get<UILabel>("Loading").text);
