@@ -216,9 +216,9 @@ public class MainControl : MonoBehaviour
 		// recover the normal
 		foreach(UISprite us in mah)
 		{
-			us.gameObject.GetComponent<BoxCollider>().enabled = true ;
 			if(!us.GetComponent<StackTile>().isControled)
 			{
+				us.gameObject.GetComponent<BoxCollider>().enabled = true ;
 				us.color = new Color32(255,255,255,255) ;
 			}
 		}

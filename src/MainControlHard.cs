@@ -680,10 +680,11 @@ public class MainControlHard : MonoBehaviour{
 				break;
 			yield return null;
 		}
-		// All colliders come back on after the penalty, including those of held combo tiles.
+		// Colliders come back on after the penalty, except those of held combo tiles and, once the
+		// game has ended, all of them.
 		foreach (UISprite us in mah) {
-			us.gameObject.GetComponent<BoxCollider> ().enabled = true;
 			if(!us.GetComponent<StackTile>().isControled){
+				us.gameObject.GetComponent<BoxCollider> ().enabled = missgroupNumber<missnumberMax&&clearNumber+missgroupNumber<groupNumber;
 				us.color = new Color32 (255, 255, 255, 255);
 			}
 		}
@@ -841,8 +842,8 @@ public class MainControlHard : MonoBehaviour{
 							tempstackdetail.Add(temp1);
 						}
 					}else{
-						foreach(StackDetail stack in tempsdlist){
-							if(us.name==sd.nameAndNum&&us.name==temp1.nameAndNum&&us.name!=stack.nameAndNum){
+						if(!tempsdlist.Exists(stack=>stack.nameAndNum==us.name)){
+							if(us.name==sd.nameAndNum&&us.name==temp1.nameAndNum){
 								iTween.ScaleTo (us.gameObject,iTween.Hash("Scale",new Vector3(1.1f,1.1f,1),"islocal",true,"time",0.1f,"easeType",iTween.EaseType.easeOutQuint,"loopType","none"));
 								iTween.ScaleTo (us.gameObject,iTween.Hash("Scale",new Vector3(1,1,1),"islocal",true,"delay",0.1f,"time",0.1f,"easeType",iTween.EaseType.easeOutQuint,"loopType","none"));
 								us.transform.FindChild("combo").gameObject.SetActive(false);

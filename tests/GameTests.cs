@@ -41,15 +41,10 @@ public class GameTests {
 		Assert.True(Play.Until(() => Play.Scene == "easy", 3));
 		MainControl control = Play.Get<MainControl>("MainControl");
 		Assert.True(Play.Until(() => control.showList.Count == 5, 1));
-		string wrong = null;
-		foreach (string suit in TileCondition.tileString) {
-			for (int n = 1; n <= 7 && wrong == null; n++) {
-				if (!control.showList.Values.Any(list => list.Any(sd => sd.nameAndNum == suit + n))) {
-					wrong = suit + n;
-				}
-			}
-		}
-		Play.Tap(wrong);
+		StackDetail held = control.showList.Values.First(list => list.Count > 1 && list.All(sd => sd.nameAndNum != "bamboo1"))[0];
+		Play.Tap(held.nameAndNum);
+		Assert.True(Play.Get<StackTile>(held.nameAndNum).isControled);
+		Play.Tap(Play.Unawaited(control.showList.Values));
 		Assert.Contains("[sound] failed", Play.output.ToString());
 		Assert.False(Host.Find("bamboo1", true).GetComponent<BoxCollider>().enabled);
 		Assert.Equal(100 / 255f, Play.Get<UISprite>("bamboo1").color.a, 3);
@@ -58,6 +53,7 @@ public class GameTests {
 		Host.Wait(0.2f);
 		Assert.True(Host.Find("bamboo1", true).GetComponent<BoxCollider>().enabled);
 		Assert.Equal(1f, Play.Get<UISprite>("bamboo1").color.a);
+		Assert.False(Host.Find(held.nameAndNum, true).GetComponent<BoxCollider>().enabled);
 	}
 
 	[Fact]
@@ -80,6 +76,47 @@ public class GameTests {
 			Assert.All(row.tiles, tile => Assert.False(string.IsNullOrEmpty(tile.spriteName)));
 		}
 		Assert.False(PlayerPrefs.HasKey("levelPass21"));
+	}
+
+	[Fact]
+	public void PenaltyEndingAfterTheThirdMissLeavesTheTilesLocked () {
+		Play.Fresh("levelOpen21");
+		Play.Tap("Level21");
+		Assert.True(Play.Until(() => Play.Scene == "hard", 4));
+		MainControlHard control = Play.Get<MainControlHard>("MainControlHard");
+		Assert.True(Play.Until(() => Play.Get<UILabel>("MissNumber").text == "2/3", 60));
+		MainControlHard.failedTime = 9.9f;
+		Play.Tap(Play.Unawaited(control.showList.Values));
+		Assert.Contains("[sound] failed", Play.output.ToString());
+		Assert.True(Play.Until(() => Play.Get<UILabel>("MissNumber").text == "3/3", 9));
+		Host.Wait(10);
+		foreach (string suit in TileCondition.tileString) {
+			for (int n = 1; n <= (suit == "word" ? 7 : 9); n++) {
+				Assert.False(Host.Find(suit + n, true).GetComponent<BoxCollider>().enabled, suit + n);
+			}
+		}
+	}
+
+	[Fact]
+	public void AMissedGroupLeavesHeldTheTilesAnotherGroupAwaits () {
+		Play.Fresh("levelOpen0");
+		Play.Tap("Level0H");
+		Assert.True(Play.Until(() => Play.Scene == "hard", 4));
+		MainControlHard control = Play.Get<MainControlHard>("MainControlHard");
+		Assert.Empty(control.showList);
+		Func<int, StackDetail> bamboo = n => new StackDetail { tileName = "bamboo", tileNumber = n, nameAndNum = "bamboo" + n };
+		List<StackDetail> missed = new List<StackDetail> { bamboo(1), bamboo(2), bamboo(3) };
+		control.showList.Add(control.instanceArray[0], missed);
+		control.showList.Add(control.instanceArray[1], new List<StackDetail> { bamboo(1), bamboo(2), bamboo(4) });
+		foreach (string name in new[] { "bamboo1", "bamboo2", "bamboo3" }) {
+			control.ListenedManager(Play.Get<StackTile>(name).SD, Host.Find(name, true));
+		}
+		control.showList.Remove(control.instanceArray[0]);
+		control.DeleteListCombo(missed);
+		Assert.True(Play.Get<StackTile>("bamboo1").isControled);
+		Assert.True(Play.Get<StackTile>("bamboo2").isControled);
+		Assert.False(Play.Get<StackTile>("bamboo3").isControled);
+		Assert.True(Host.Find("bamboo3", true).GetComponent<BoxCollider>().enabled);
 	}
 
 	[Theory]
