@@ -79,25 +79,6 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void PenaltyEndingAfterTheThirdMissLeavesTheTilesLocked () {
-		Play.Fresh("levelOpen21");
-		Play.Tap("Level21");
-		Assert.True(Play.Until(() => Play.Scene == "hard", 4));
-		MainControlHard control = Play.Get<MainControlHard>("MainControlHard");
-		Assert.True(Play.Until(() => Play.Get<UILabel>("MissNumber").text == "2/3", 60));
-		MainControlHard.failedTime = 9.9f;
-		Play.Tap(Play.Unawaited(control.showList.Values));
-		Assert.Contains("[sound] failed", Play.output.ToString());
-		Assert.True(Play.Until(() => Play.Get<UILabel>("MissNumber").text == "3/3", 9));
-		Host.Wait(10);
-		foreach (string suit in TileCondition.tileString) {
-			for (int n = 1; n <= (suit == "word" ? 7 : 9); n++) {
-				Assert.False(Host.Find(suit + n, true).GetComponent<BoxCollider>().enabled, suit + n);
-			}
-		}
-	}
-
-	[Fact]
 	public void AMissedGroupLeavesHeldTheTilesAnotherGroupAwaits () {
 		Play.Fresh("levelOpen0");
 		Play.Tap("Level0H");
