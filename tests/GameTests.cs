@@ -44,7 +44,15 @@ public class GameTests {
 		StackDetail held = control.showList.Values.First(list => list.Count > 1 && list.All(sd => sd.nameAndNum != "bamboo1"))[0];
 		Play.Tap(held.nameAndNum);
 		Assert.True(Play.Get<StackTile>(held.nameAndNum).isControled);
-		Play.Tap(Play.Unawaited(control.showList.Values));
+		string wrong = null;
+		foreach (string suit in TileCondition.tileString) {
+			for (int n = 1; n <= 7 && wrong == null; n++) {
+				if (!control.showList.Values.Any(list => list.Any(sd => sd.nameAndNum == suit + n))) {
+					wrong = suit + n;
+				}
+			}
+		}
+		Play.Tap(wrong);
 		Assert.Contains("[sound] failed", Play.output.ToString());
 		Assert.False(Host.Find("bamboo1", true).GetComponent<BoxCollider>().enabled);
 		Assert.Equal(100 / 255f, Play.Get<UISprite>("bamboo1").color.a, 3);

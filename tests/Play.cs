@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -78,18 +77,6 @@ static class Play {
 	static bool Tappable (string tile) {
 		GameObject go = Host.Find(tile, true);
 		return go != null && go.GetComponent<BoxCollider>().enabled;
-	}
-
-	/// <summary>A tile that none of the shown groups awaits.</summary>
-	public static string Unawaited (IEnumerable<List<StackDetail>> awaited) {
-		foreach (string suit in TileCondition.tileString) {
-			for (int n = 1; n <= 7; n++) {
-				if (!awaited.Any(list => list.Any(sd => sd.nameAndNum == suit + n))) {
-					return suit + n;
-				}
-			}
-		}
-		return null;
 	}
 
 	/// <summary>Taps an awaited tile of an easy game's shown group, if one can be tapped.</summary>
