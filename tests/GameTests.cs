@@ -7,7 +7,7 @@ using Xunit;
 public class GameTests {
 
 	[Fact]
-	public void Job5_EasyGameClearedSavesPassAndNextLevel () {
+	public void EasyGameClearedSavesPassAndNextLevel () {
 		Play.Fresh();
 		Play.Tap("Easy-5");
 		Assert.True(Play.Until(() => Play.Scene == "easy", 3));
@@ -21,7 +21,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job6_NormalPracticeClearedOpensLevel1AndRefills () {
+	public void NormalPracticeClearedOpensLevel1AndRefills () {
 		Play.Fresh("levelOpen0");
 		PlayerPrefs.SetInt("ENNormal", 1);
 		Play.Restart();
@@ -65,7 +65,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job11_ThreeMissesEndAHardGameWithTheMissTableAndSharing () {
+	public void ThreeMissesEndAHardGameWithTheMissTableAndSharing () {
 		Play.Fresh("levelOpen21");
 		Play.Tap("Level21");
 		Assert.True(Play.Until(() => Play.Scene == "hard", 4));
@@ -121,7 +121,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job7_RandomLevelGivesBonusTimeAndTheGroupAboveDropsDown () {
+	public void RandomLevelGivesBonusTimeAndTheGroupAboveDropsDown () {
 		Play.Fresh("levelOpen11");
 		Play.Tap("Level11");
 		Assert.True(Play.Until(() => Play.Scene == "normal", 4));
@@ -146,7 +146,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job8_ClearedPatternGroupIsRecorded () {
+	public void ClearedPatternGroupIsRecorded () {
 		Play.Fresh("levelOpen0");
 		Play.Tap("Level0H");
 		Assert.True(Play.Until(() => Play.Scene == "hard", 4));
@@ -162,7 +162,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job15_DisplayShowsStageClockAndScore () {
+	public void DisplayShowsStageClockAndScore () {
 		Play.Fresh();
 		Host.Wait(20);
 		Play.Tap("Practice2");

@@ -5,7 +5,7 @@ using Xunit;
 public class MenuTests {
 
 	[Fact]
-	public void Job1_LevelSelectShowsSavedProgress () {
+	public void LevelSelectShowsSavedProgress () {
 		Play.Fresh("levelOpen1", "levelPass0normal");
 		Assert.Equal((Color)new Color32(238, 192, 0, 255), Play.Get<LevelManage>("Level1").backtiles.color);
 		Assert.Equal(Color.white, Play.Get<UISprite>("Level1").color);
@@ -18,7 +18,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job2_EnteringALevelSpendsAnEntryAndLoads () {
+	public void EnteringALevelSpendsAnEntryAndLoads () {
 		Play.Fresh("levelOpen1");
 		Play.Tap("Level1");
 		Host.Wait(0.3f);
@@ -35,7 +35,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job2_WithNoEntryLeftTheLevelRefusesAndStays () {
+	public void WithNoEntryLeftTheLevelRefusesAndStays () {
 		Play.Fresh("levelOpen21");
 		PlayerPrefs.SetInt("ENHard", 0);
 		Play.Restart();
@@ -47,7 +47,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job3_FirstEasyLevelOpenAtFirstStartAndTheNextLocked () {
+	public void FirstEasyLevelOpenAtFirstStartAndTheNextLocked () {
 		Play.Fresh();
 		Play.Tap("Easy-4");
 		Host.Wait(2.5f);
@@ -60,7 +60,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job3_PracticeLevelSpendsNoEntry () {
+	public void PracticeLevelSpendsNoEntry () {
 		Play.Fresh("levelOpen0");
 		Play.Tap("Level0H");
 		Assert.True(Play.Until(() => Play.Scene == "hard", 3));
@@ -69,7 +69,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job4_PracticeButtonLoadsEasyWithItsGroupSize () {
+	public void PracticeButtonLoadsEasyWithItsGroupSize () {
 		Play.Fresh();
 		Play.Tap("Practice7");
 		Assert.True(Play.Until(() => Play.Scene == "easy", 2.5f));
@@ -80,7 +80,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job9_AchievementsTableShowsRecordsAndSortOutHidesTheRest () {
+	public void AchievementsTableShowsRecordsAndSortOutHidesTheRest () {
 		Play.Fresh();
 		PlayerPrefs.SetString("MatchDetailFullFlush", "dot1 dot1 dot2");
 		PlayerPrefs.SetString("MatchDetailDateFullFlush", "2026/12/13");
@@ -96,7 +96,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job10_RecordingSwitchIsSavedAndReloaded () {
+	public void RecordingSwitchIsSavedAndReloaded () {
 		Play.Fresh();
 		Assert.Equal("YES", Play.Get<UILabel>("SwitchLabel").text);
 		Play.Tap("SwitchNo");
@@ -110,7 +110,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job11_SupportCheckIsCached () {
+	public void SupportCheckIsCached () {
 		Play.Fresh();
 		Assert.Equal(1, PlayerPrefs.GetInt("supportRecord"));
 		PlayerPrefs.SetInt("supportRecord", 0);
@@ -120,7 +120,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job12_SlidersApplyLiveAndAreSaved () {
+	public void SlidersApplyLiveAndAreSaved () {
 		Play.Fresh();
 		Host.Execute("slide SoundSlider 0.2");
 		Assert.Equal(0.6f, AudioListener.volume, 4);
@@ -143,7 +143,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job13_GuideFadesOutAndOpensTheGuide () {
+	public void GuideFadesOutAndOpensTheGuide () {
 		Play.Fresh();
 		Play.Tap("GUIDE");
 		Host.Wait(1);
@@ -152,7 +152,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job14_RateOpensTheStorePageAndPlaySoundPlays () {
+	public void RateOpensTheStorePageAndPlaySoundPlays () {
 		Play.Fresh();
 		Play.Tap("Rate");
 		Host.Wait(0.3f);
@@ -162,7 +162,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job16_ViewportCameraFollowsItsAnchors () {
+	public void ViewportCameraFollowsItsAnchors () {
 		Play.Fresh();
 		Camera cam = Play.Get<Camera>("UIViewport");
 		Assert.Equal(60f / 720, cam.rect.x, 4);
