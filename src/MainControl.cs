@@ -230,8 +230,7 @@ public class MainControl : MonoBehaviour
 	
 	public void DebugLog(List<StackDetail> sdList)
 	{
-		StackDetail[] tempsd = new StackDetail[sdList.Count] ;
-		tempsd = sdList.ToArray() ;
+		StackDetail[] tempsd = sdList.ToArray() ;
 		string tempstring = string.Empty ;
 		for(int i = 0 ; i < tempsd.Length ; i++)
 		{
@@ -396,8 +395,7 @@ public class MainControl : MonoBehaviour
 			// The tile sprites are named by nameAndNum, and taps and resets look tiles up by that
 			// name. tileUnion must not hold more entries than listUnion, or this indexes past
 			// tempsd.
-			StackDetail[] tempsd  = new StackDetail[tempuList.Count] ;
-			tempsd = tempuList.ToArray() ;
+			StackDetail[] tempsd = tempuList.ToArray() ;
 			
 			for(int c = 0 ; c < tileuions.Length ; c++)
 			{
@@ -708,7 +706,7 @@ public class MainControl : MonoBehaviour
 	
 	IEnumerator CompleteParticleTransform(GameObject go)
 	{
-		GameObject parcle = Instantiate(particleComplete) as GameObject ;
+		GameObject parcle = Instantiate(particleComplete) ;
 		parcle.transform.parent = cameraParticle.transform ;
 		parcle.layer = cameraParticle.layer ;
 		parcle.transform.GetChild(0).gameObject.layer = cameraParticle.layer ;

@@ -107,7 +107,7 @@ public class MainControlHard : MonoBehaviour{
 	public static float stepTime;
 	public Dictionary<GameObject,List<StackDetail>> showList=new Dictionary<GameObject, List<StackDetail>>();
 	public Transform[] controlTransform = new Transform[4];
-	private System.Collections.Generic.List<UISprite> mah=new System.Collections.Generic.List<UISprite>();
+	private List<UISprite> mah=new List<UISprite>();
 	private Vector3 moveUpdate;
 	public int tempfingerNumber;
 	private List<GameObject> tempObjectList=new List<GameObject>();//save the complete gameobject for showlist
@@ -293,13 +293,13 @@ public class MainControlHard : MonoBehaviour{
 	}
 
 	void ShowBonusLineAndFailedCircle(){
-		bonusline = Instantiate (bonustimeLine) as GameObject;
+		bonusline = Instantiate (bonustimeLine);
 		bonusline.transform.parent = cameraParticle.transform.parent;
 		bonusline.transform.localPosition = new Vector3 (-5, 1275, 0);
 		bonusline.transform.localScale = new Vector3 (1, 1, 1);
 		bonusline.SetActive (false);
 
-		failcycle = Instantiate (failedManager)as GameObject;
+		failcycle = Instantiate (failedManager);
 		failcycle.transform.parent = transform;
 		failcycle.transform.localPosition = new Vector3 (0, -121.0f, 0);
 		failcycle.transform.localEulerAngles = new Vector3 (0, 0, 0);
@@ -563,12 +563,12 @@ public class MainControlHard : MonoBehaviour{
 			GameObject[] tempFailedGameObject=new GameObject[2];
 			// showFailed is indexed by tile count minus one, so a group of n tiles uses prefab
 			// n-1.
-			tempFailedGameObject[0]=Instantiate(showFailed[faildetailArray[i].Length-1])as GameObject;
+			tempFailedGameObject[0]=Instantiate(showFailed[faildetailArray[i].Length-1]);
 			for(k=0;k<faildetailArray[i].Length;k++){
 				tempFailedGameObject[0].GetComponent<stacktiledetail>().tiles[k].spriteName=faildetailArray[i][k].spriteName;
 			}
 
-			tempFailedGameObject[1]=Instantiate(showFailed[faildetailListen[i].Count-1])as GameObject;
+			tempFailedGameObject[1]=Instantiate(showFailed[faildetailListen[i].Count-1]);
 			List<StackDetail> tempstackdetail=new List<StackDetail>();
 			// Reorders the waited-for tiles by suit (tileString 0 to 3), then by number 1 to 9,
 			// before they are displayed.
@@ -585,8 +585,7 @@ public class MainControlHard : MonoBehaviour{
 			// The waited-for row is spaced at 220 and scaled by 0.8 below, relative to the group
 			// row.
 			tempFailedGameObject[1].GetComponent<UIGrid>().cellWidth=220;
-			StackDetail[] tempsdArray=new StackDetail[faildetailListen[i].Count];
-			tempsdArray=faildetailListen[i].ToArray();
+			StackDetail[] tempsdArray=faildetailListen[i].ToArray();
 			for(k=0;k<tempsdArray.Length;k++){
 				tempFailedGameObject[1].GetComponent<stacktiledetail>().tiles[k].spriteName=tempsdArray[k].nameAndNum;
 			}
@@ -694,8 +693,7 @@ public class MainControlHard : MonoBehaviour{
 	}
 
 	public void DebugLog(string tempString,List<StackDetail> sdList){
-		StackDetail[] sdArray = new StackDetail[sdList.Count];
-		sdArray = sdList.ToArray ();
+		StackDetail[] sdArray = sdList.ToArray ();
 		string tempstring = string.Empty;
 		for (int i = 0; i < sdArray.Length; i++) {
 			tempstring+=sdArray[i].nameAndNum+", ";
@@ -742,7 +740,7 @@ public class MainControlHard : MonoBehaviour{
 				//set the group number to 4;
 				hardtileLength =4;
 			}
-			instanceArray [i]= Instantiate (GroupTiles [hardtileLength]) as GameObject;
+			instanceArray [i]= Instantiate (GroupTiles [hardtileLength]);
 			// Regenerates the group until its number of waited-for tiles lies within
 			// [minlistenAmount, maxlistenAmount]. The lists are cleared on each pass so results do
 			// not pile up.
@@ -766,8 +764,7 @@ public class MainControlHard : MonoBehaviour{
 			instanceArray[i].GetComponent<TileCondition>().sortNumber=i;
 			UISprite [] tempUis= instanceArray[i].GetComponent<TileCondition>().tileUnion;
 			List<StackDetail> tempList=instanceArray[i].GetComponent<TileCondition>().listUnion;
-			StackDetail[] tempsdArray=new StackDetail[tempList.Count];
-			tempsdArray=tempList.ToArray();
+			StackDetail[] tempsdArray=tempList.ToArray();
 			// Outside random mode the tiles show in listUnion order. In random mode they are
 			// shuffled with a permutation from randomInt.
 			if(!isRandom)
@@ -779,8 +776,7 @@ public class MainControlHard : MonoBehaviour{
 				}
 			}
 			else {
-				int[] tempintarray=new int[tempsdArray.Length];
-				tempintarray= randomInt(tempintarray.Length);
+				int[] tempintarray= randomInt(tempsdArray.Length);
 				for(int g=0;g< tempUis.Length;g++){
 					tempUis[g].spriteName=tempsdArray[tempintarray[g]].nameAndNum;
 					tempUis[g].name=tempsdArray[tempintarray[g]].nameAndNum;
@@ -975,8 +971,7 @@ public class MainControlHard : MonoBehaviour{
 		}
 		DebugLog ("tempstackdetail",tempstackdetail);
 		//failed situation manager
-		GameObject[] tempFaillGameobject = new GameObject[tempObjectList.Count];
-		tempFaillGameobject = SortEvery (tempObjectList);
+		GameObject[] tempFaillGameobject = SortEvery (tempObjectList);
 		foreach(GameObject go1 in tempObjectList){
 			showList.Remove(go1);
 		}
@@ -999,8 +994,7 @@ public class MainControlHard : MonoBehaviour{
 		}
 	}
 	private void FinalRecover(){
-		GameObject[] gogogo=new GameObject[tempObjectList.Count];
-		gogogo = tempObjectList.ToArray ();
+		GameObject[] gogogo = tempObjectList.ToArray ();
 		int tempint = 0;
 		foreach(GameObject go in tempObjectList){
 			// Only active groups count toward clearNumber, so a group already missed is not
@@ -1060,10 +1054,9 @@ public class MainControlHard : MonoBehaviour{
 		foreach (GameObject go in showList.Keys) {
 			tempGameObjectList.Add (go);
 		}
-		GameObject[] allGameObjectl= new GameObject[tempGameObjectList.Count];
 		// Old positions sorted from the newest group to the oldest. The remaining groups, sorted
 		// the same way, each take the position at the same index.
-		allGameObjectl = SortEvery (tempGameObjectList);
+		GameObject[] allGameObjectl = SortEvery (tempGameObjectList);
 		Vector3[] allvectorArray=new Vector3[allGameObjectl.Length];
 
 		bool isdownVoice = false;
@@ -1165,7 +1158,7 @@ public class MainControlHard : MonoBehaviour{
 	IEnumerator CompleteParticleTransform(GameObject go){
 		GetComponent<AudioSource>().PlayOneShot(completedSound);
 		GetComponent<AudioSource>().pitch=1;
-		GameObject parcle = Instantiate (particleComplete)as GameObject;
+		GameObject parcle = Instantiate (particleComplete);
 		parcle.transform.parent = cameraParticle.transform;
 		parcle.layer = cameraParticle.layer;
 		parcle.transform.GetChild(0).gameObject.layer = cameraParticle.layer;
