@@ -513,42 +513,31 @@ public class MainControlHard : MonoBehaviour{
 			ShowMissDetail();
 		}
 		//deny the off-level player ;
-		string tempString=string.Empty;
 		// Level 0 is practice. Its pass key depends on which practice flag is set, and mixed flags
 		// fall through to "levelPass0".
 		if(levelValue==0&&isnormalPractice&&!ishardPractice){
-			tempString="levelPass0normal";
-			PlayerPrefs.SetInt(tempString,1);
+			PlayerPrefs.SetInt("levelPass0normal",1);
 		}else if(levelValue==0&&!isnormalPractice&&ishardPractice){
-			tempString="levelPass0hard";
-			PlayerPrefs.SetInt(tempString,1);
+			PlayerPrefs.SetInt("levelPass0hard",1);
 		}else{
-			tempString="levelPass"+levelValue.ToString();
-			PlayerPrefs.SetInt(tempString,1);
+			PlayerPrefs.SetInt("levelPass"+levelValue.ToString(),1);
 		}
 
 		// Practice 0 unlocks level 1 (normal) or 21 (hard). Level 5 unlocks 6 and 11, level 25
 		// unlocks 26 and 36, and every other level unlocks the next one.
 		if (levelValue == 0 && isnormalPractice && !ishardPractice) {
-			string tempString1 = "levelOpen1";
-			PlayerPrefs.SetInt (tempString1, 1);
+			PlayerPrefs.SetInt ("levelOpen1", 1);
 		} else if (levelValue == 0 && ishardPractice && !isnormalPractice) {
-			string tempString1 = "levelOpen21";
-			PlayerPrefs.SetInt (tempString1, 1);
+			PlayerPrefs.SetInt ("levelOpen21", 1);
 		} else if (levelValue == 5) {
-			string tempString1 = "levelOpen" + (levelValue + 6).ToString ();
-			string tempString2 = "levelOpen" + (levelValue+1).ToString ();
-			PlayerPrefs.SetInt (tempString1, 1);
-			PlayerPrefs.SetInt (tempString2, 1);
+			PlayerPrefs.SetInt ("levelOpen" + (levelValue + 6).ToString (), 1);
+			PlayerPrefs.SetInt ("levelOpen" + (levelValue+1).ToString (), 1);
 
 		} else if (levelValue == 25) {
-			string tempString1 = "levelOpen" + (levelValue + 11).ToString ();
-			string tempString2 = "levelOpen" + (levelValue+1).ToString ();
-			PlayerPrefs.SetInt (tempString1, 1);
-			PlayerPrefs.SetInt (tempString2, 1);
+			PlayerPrefs.SetInt ("levelOpen" + (levelValue + 11).ToString (), 1);
+			PlayerPrefs.SetInt ("levelOpen" + (levelValue+1).ToString (), 1);
 		} else {
-			string tempString1 = "levelOpen" + (levelValue + 1).ToString ();
-			PlayerPrefs.SetInt (tempString1, 1);
+			PlayerPrefs.SetInt ("levelOpen" + (levelValue + 1).ToString (), 1);
 		}
 	}
 
@@ -1117,38 +1106,29 @@ public class MainControlHard : MonoBehaviour{
 		if(go.GetComponent<TileCondition>().achievePoint>78){
 			return;
 		}
-		string tempKeyString1 = string.Empty;
-		string tempKeyString2 = string.Empty;
-		string tempKeyString3 = string.Empty;
-		string tempname= go.GetComponent<TileCondition> ().String1;
-		string tempvalue = go.GetComponent<TileCondition> ().String2;
-		int tempint = 0;
-		tempKeyString1 = "MatchDetail" + tempname;
-		tempKeyString2 = "MatchDetailDate" + tempname;
-		tempKeyString3 = "MatchDetailTime" + tempname;
+		string patternName = go.GetComponent<TileCondition> ().String1;
+		string patternTiles = go.GetComponent<TileCondition> ().String2;
+		int matchCount = 0;
+		string detailKey = "MatchDetail" + patternName;
+		string dateKey = "MatchDetailDate" + patternName;
+		string countKey = "MatchDetailTime" + patternName;
 		// The count of times this match was achieved increases by one, starting at 1. The second
 		// record, when present, is stored with the same count.
-		if (PlayerPrefs.HasKey (tempKeyString3)) {
-			tempint = PlayerPrefs.GetInt (tempKeyString3);
-			tempint++;
+		if (PlayerPrefs.HasKey (countKey)) {
+			matchCount = PlayerPrefs.GetInt (countKey);
+			matchCount++;
 		} else {
-			tempint++;
+			matchCount++;
 		}
-		PlayerPrefs.SetString (tempKeyString1, tempvalue);
-		PlayerPrefs.SetString (tempKeyString2, dateAndTimeVar);
-		PlayerPrefs.SetInt (tempKeyString3, tempint);
+		PlayerPrefs.SetString (detailKey, patternTiles);
+		PlayerPrefs.SetString (dateKey, dateAndTimeVar);
+		PlayerPrefs.SetInt (countKey, matchCount);
 		if (go.GetComponent<TileCondition> ().String3 != string.Empty && go.GetComponent<TileCondition> ().String4 != string.Empty) {
-			string tempKeyString4 = string.Empty;
-			string tempKeyString5 = string.Empty;
-			string tempKeyString6 = string.Empty;
-			string tempname2 = go.GetComponent<TileCondition> ().String3;
-			string tempvalue2 = go.GetComponent<TileCondition> ().String4;
-			tempKeyString4 = "MatchDetail" + tempname2;
-			tempKeyString5 = "MatchDetailDate" + tempname2;
-			tempKeyString6 = "MatchDetailTime" + tempname2;
-			PlayerPrefs.SetString (tempKeyString4, tempvalue2);
-			PlayerPrefs.SetString (tempKeyString5, dateAndTimeVar);
-			PlayerPrefs.SetInt (tempKeyString6, tempint);
+			string secondName = go.GetComponent<TileCondition> ().String3;
+			string secondTiles = go.GetComponent<TileCondition> ().String4;
+			PlayerPrefs.SetString ("MatchDetail" + secondName, secondTiles);
+			PlayerPrefs.SetString ("MatchDetailDate" + secondName, dateAndTimeVar);
+			PlayerPrefs.SetInt ("MatchDetailTime" + secondName, matchCount);
 		}
 	}
 	/// <summary>
