@@ -242,30 +242,30 @@ public class MainControl : MonoBehaviour
 	public int[] randomInt(int i)
 	{
 		// create a array with i
-		int[] resultIntd = new int[i] ;
-		int[] TempIntd = new int[i] ;;
-		int zz = 0 ;
+		int[] untaken = new int[i] ;
+		int[] permutation = new int[i] ;
+		int pick = 0 ;
 		
 		// This is a partial Fisher-Yates shuffle. Each step takes a random index from the untaken
-		// range [0, lldig) and moves the last untaken value into that index. For example, with
+		// range [0, remaining) and moves the last untaken value into that index. For example, with
 		// i=3, a result could be {1,2,0}. It returns an empty array for i=0.
 		for(int c = 0 ; c < i ; c++)
 		{
-	 	 	resultIntd[c] = c ;
+	 	 	untaken[c] = c ;
 		}
 		
-		int startb = 0 ;
-		int lldig =i ;
-		while(startb < i)
+		int taken = 0 ;
+		int remaining =i ;
+		while(taken < i)
 		{	
-			zz =  Random.Range(0,lldig) ;
-			TempIntd[startb] = resultIntd[zz] ;
-		    resultIntd[zz] = resultIntd[lldig-1] ;
-			startb++;
-			lldig-- ;
+			pick =  Random.Range(0,remaining) ;
+			permutation[taken] = untaken[pick] ;
+		    untaken[pick] = untaken[remaining-1] ;
+			taken++;
+			remaining-- ;
 		}
 		
-		return TempIntd ;
+		return permutation ;
 	}
 	
 	// PC touch
@@ -388,7 +388,7 @@ public class MainControl : MonoBehaviour
 				}
 			}
 			// give the value
-			UISprite[] tileuions = tempObject[j].GetComponent<TileCondition>().tileUnion ;
+			UISprite[] tileSprites = tempObject[j].GetComponent<TileCondition>().tileUnion ;
 			
 			List<StackDetail> tempuList = tempObject[j].GetComponent<TileCondition>().listUnion ;
 			
@@ -397,11 +397,11 @@ public class MainControl : MonoBehaviour
 			// tempsd.
 			StackDetail[] tempsd = tempuList.ToArray() ;
 			
-			for(int c = 0 ; c < tileuions.Length ; c++)
+			for(int c = 0 ; c < tileSprites.Length ; c++)
 			{
-				tileuions[c].spriteName = tempsd[c].nameAndNum ;
-				tileuions[c].name = tempsd[c].nameAndNum ;
-				tileuions[c].tag = tempsd[c].tileName ;             
+				tileSprites[c].spriteName = tempsd[c].nameAndNum ;
+				tileSprites[c].name = tempsd[c].nameAndNum ;
+				tileSprites[c].tag = tempsd[c].tileName ;             
 			}
 			
 			mainList.Add(tempObject[j],tempObject[j].GetComponent<TileCondition>().listListen) ;
@@ -706,17 +706,17 @@ public class MainControl : MonoBehaviour
 	
 	IEnumerator CompleteParticleTransform(GameObject go)
 	{
-		GameObject parcle = Instantiate(particleComplete) ;
-		parcle.transform.parent = cameraParticle.transform ;
-		parcle.layer = cameraParticle.layer ;
-		parcle.transform.GetChild(0).gameObject.layer = cameraParticle.layer ;
-		parcle.transform.position = go.transform.position ;
-		parcle.transform.localScale = new Vector3(0,0,0) ;
+		GameObject particle = Instantiate(particleComplete) ;
+		particle.transform.parent = cameraParticle.transform ;
+		particle.layer = cameraParticle.layer ;
+		particle.transform.GetChild(0).gameObject.layer = cameraParticle.layer ;
+		particle.transform.position = go.transform.position ;
+		particle.transform.localScale = new Vector3(0,0,0) ;
 		
-		iTween.ScaleTo(parcle, iTween.Hash("Scale", new Vector3(1.5f,1.5f,1.5f), "islocal",true , "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "loopType","none"));
-		iTween.ScaleTo(parcle, iTween.Hash("Scale", new Vector3(0f,0f,0f), "islocal",true , "time", 0.5f, "delay", 0.5f ,"easeType", iTween.EaseType.easeInOutCubic, "loopType","none"));
+		iTween.ScaleTo(particle, iTween.Hash("Scale", new Vector3(1.5f,1.5f,1.5f), "islocal",true , "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "loopType","none"));
+		iTween.ScaleTo(particle, iTween.Hash("Scale", new Vector3(0f,0f,0f), "islocal",true , "time", 0.5f, "delay", 0.5f ,"easeType", iTween.EaseType.easeInOutCubic, "loopType","none"));
 		
 		yield return new WaitForSeconds(1);
-		Destroy(parcle) ;
+		Destroy(particle) ;
 	}
 }

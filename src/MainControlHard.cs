@@ -561,10 +561,10 @@ public class MainControlHard : MonoBehaviour{
 			List<StackDetail> tempstackdetail=new List<StackDetail>();
 			// Reorders the waited-for tiles by suit (tileString 0 to 3), then by number 1 to 9,
 			// before they are displayed.
-			for(int yu=0;yu<4;yu++){
-				for(int qq=1;qq<10;qq++){
+			for(int suit=0;suit<4;suit++){
+				for(int number=1;number<10;number++){
 					foreach(StackDetail sd in faildetailListen[i]){
-						if(sd.tileName==TileCondition.tileString[yu]&&sd.tileNumber==qq){
+						if(sd.tileName==TileCondition.tileString[suit]&&sd.tileNumber==number){
 							tempstackdetail.Add(sd);
 						}
 					}
@@ -960,7 +960,7 @@ public class MainControlHard : MonoBehaviour{
 		}
 		DebugLog ("tempstackdetail",tempstackdetail);
 		//failed situation manager
-		GameObject[] tempFaillGameobject = SortEvery (tempObjectList);
+		GameObject[] clearedGroups = SortEvery (tempObjectList);
 		foreach(GameObject go1 in tempObjectList){
 			showList.Remove(go1);
 		}
@@ -970,7 +970,7 @@ public class MainControlHard : MonoBehaviour{
 		}else{
 			// Groups to clear are taken out of showList before DropDown, so DropDown lays the
 			// remaining groups into the freed positions.
-			StartCoroutine(DropDown(tempFaillGameobject));
+			StartCoroutine(DropDown(clearedGroups));
 			if(isRandom){
 				if(!bonusline.activeSelf){
 					StartCoroutine(BonusTime());
@@ -983,21 +983,21 @@ public class MainControlHard : MonoBehaviour{
 		}
 	}
 	private void FinalRecover(){
-		GameObject[] gogogo = tempObjectList.ToArray ();
+		GameObject[] clearedGroups = tempObjectList.ToArray ();
 		int tempint = 0;
 		foreach(GameObject go in tempObjectList){
 			// Only active groups count toward clearNumber, so a group already missed is not
 			// counted again.
-			if(tempint<gogogo.Length&&go.activeSelf){
+			if(tempint<clearedGroups.Length&&go.activeSelf){
 				StartCoroutine(CompleteParticleTransform(go));
 				CheckPlayerPref(go);
-				gogogo[tempint]=go;
+				clearedGroups[tempint]=go;
 				clearNumber++;
 				tempint++;
 			}
 		}
-		for(int i=0;i<gogogo.Length;i++){
-			gogogo[i].SetActive(false);
+		for(int i=0;i<clearedGroups.Length;i++){
+			clearedGroups[i].SetActive(false);
 		}
 		DebugLog ("tempListen",tempListen);
 		foreach(UISprite us in mah){
@@ -1032,12 +1032,12 @@ public class MainControlHard : MonoBehaviour{
 		DebugLog ("tempstackdetail",tempstackdetail);
 		DebugLog ("templist",templist);
 	}
-	IEnumerator DropDown(GameObject[] tempGameobject){
+	IEnumerator DropDown(GameObject[] clearedGroups){
 		int step=0;
 		int tempsort=0;
 		int temp1=0;
 		List<GameObject> tempGameObjectList = new List<GameObject> ();
-		foreach (GameObject go in tempGameobject) {
+		foreach (GameObject go in clearedGroups) {
 			tempGameObjectList.Add (go);
 		}
 		foreach (GameObject go in showList.Keys) {
@@ -1045,21 +1045,21 @@ public class MainControlHard : MonoBehaviour{
 		}
 		// Old positions sorted from the newest group to the oldest. The remaining groups, sorted
 		// the same way, each take the position at the same index.
-		GameObject[] allGameObjectl = SortEvery (tempGameObjectList);
-		Vector3[] allvectorArray=new Vector3[allGameObjectl.Length];
+		GameObject[] allGroups = SortEvery (tempGameObjectList);
+		Vector3[] allvectorArray=new Vector3[allGroups.Length];
 
 		bool isdownVoice = false;
-		foreach (GameObject go in allGameObjectl) {
+		foreach (GameObject go in allGroups) {
 			allvectorArray[tempsort]=go.transform.localPosition;
 			tempsort++;
 		}
-		GameObject[] temporginalListGameObjectList=new GameObject[showList.Count];
+		GameObject[] shownGroups=new GameObject[showList.Count];
 		foreach(GameObject go in showList.Keys){
-			temporginalListGameObjectList[temp1]=go;
+			shownGroups[temp1]=go;
 			iTween.Resume(go);
 			temp1++;
 		}
-		temporginalListGameObjectList = SortEvery (temporginalListGameObjectList);
+		shownGroups = SortEvery (shownGroups);
 		if (isRandom) {
 			// In random mode the step is shortened so every drop fits into the bonus time.
 			// Example: 5 groups × 0.4 = 2 > 1.5 gives a 0.3 s step.
@@ -1068,12 +1068,12 @@ public class MainControlHard : MonoBehaviour{
 			}
 			float tempFloat=0;
 			Debug.Log("isDropDown :"+isDropDown);
-			for (step = 0; step < temporginalListGameObjectList.Length; step++) {
+			for (step = 0; step < shownGroups.Length; step++) {
 				// A group moves only when a newer group would take its slot, which means an older
 				// group ahead of it was cleared.
-				if(temporginalListGameObjectList[step].GetComponent<TileCondition>().sortNumber<allGameObjectl[step].GetComponent<TileCondition>().sortNumber){
-					tempFloat=temporginalListGameObjectList[step].transform.localPosition.y-allvectorArray[step].y;
-					iTween.MoveTo(temporginalListGameObjectList[step],iTween.Hash("y",temporginalListGameObjectList[step].transform.localPosition.y-tempFloat,"islocal",true,"time",stepTime,"easeType",iTween.EaseType.easeOutBounce,"loopType","none"));
+				if(shownGroups[step].GetComponent<TileCondition>().sortNumber<allGroups[step].GetComponent<TileCondition>().sortNumber){
+					tempFloat=shownGroups[step].transform.localPosition.y-allvectorArray[step].y;
+					iTween.MoveTo(shownGroups[step],iTween.Hash("y",shownGroups[step].transform.localPosition.y-tempFloat,"islocal",true,"time",stepTime,"easeType",iTween.EaseType.easeOutBounce,"loopType","none"));
 					yield return new WaitForSeconds(stepTime);
 					GetComponent<AudioSource>().PlayOneShot(dropdownSound);
 					GetComponent<AudioSource>().pitch=1;
@@ -1082,11 +1082,11 @@ public class MainControlHard : MonoBehaviour{
 		}else{
 			float tempFloat=0;
 			Debug.Log("isDropDown :"+isDropDown);
-			for (step = 0; step < temporginalListGameObjectList.Length; step++) {
-				if(temporginalListGameObjectList[step].GetComponent<TileCondition>().sortNumber<allGameObjectl[step].GetComponent<TileCondition>().sortNumber){
+			for (step = 0; step < shownGroups.Length; step++) {
+				if(shownGroups[step].GetComponent<TileCondition>().sortNumber<allGroups[step].GetComponent<TileCondition>().sortNumber){
 					isdownVoice= true;
-					tempFloat=temporginalListGameObjectList[step].transform.localPosition.y-allvectorArray[step].y;
-					iTween.MoveTo(temporginalListGameObjectList[step],iTween.Hash("y",temporginalListGameObjectList[step].transform.localPosition.y-tempFloat+speedFix,"islocal",true,"time",stepTime,"easeType",iTween.EaseType.easeOutBounce,"loopType","none"));
+					tempFloat=shownGroups[step].transform.localPosition.y-allvectorArray[step].y;
+					iTween.MoveTo(shownGroups[step],iTween.Hash("y",shownGroups[step].transform.localPosition.y-tempFloat+speedFix,"islocal",true,"time",stepTime,"easeType",iTween.EaseType.easeOutBounce,"loopType","none"));
 				}
 			}
 			yield return new WaitForSeconds(stepTime);
@@ -1138,17 +1138,17 @@ public class MainControlHard : MonoBehaviour{
 	IEnumerator CompleteParticleTransform(GameObject go){
 		GetComponent<AudioSource>().PlayOneShot(completedSound);
 		GetComponent<AudioSource>().pitch=1;
-		GameObject parcle = Instantiate (particleComplete);
-		parcle.transform.parent = cameraParticle.transform;
-		parcle.layer = cameraParticle.layer;
-		parcle.transform.GetChild(0).gameObject.layer = cameraParticle.layer;
-		parcle.transform.position = go.transform.position;
-		parcle.transform.localScale = new Vector3 (0, 0, 0);
-		iTween.ScaleTo (parcle, iTween.Hash ("Scale", new Vector3 (1.5f, 1.5f, 1.5f), "islocal", true, "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "loopType", "none"));
-		iTween.ScaleTo (parcle, iTween.Hash ("Scale", new Vector3 (0, 0, 0), "islocal", true, "time", 0.3f, "delay",0.5f,"easeType", iTween.EaseType.easeInOutCubic, "loopType", "none"));
-		iTween.MoveTo (parcle, iTween.Hash ("y", parcle.transform.localPosition.y + 600, "islocal", true, "time", 0.3f, "delay", 0.5f, "easeType", iTween.EaseType.easeInOutSine, "loopType", "none"));
+		GameObject particle = Instantiate (particleComplete);
+		particle.transform.parent = cameraParticle.transform;
+		particle.layer = cameraParticle.layer;
+		particle.transform.GetChild(0).gameObject.layer = cameraParticle.layer;
+		particle.transform.position = go.transform.position;
+		particle.transform.localScale = new Vector3 (0, 0, 0);
+		iTween.ScaleTo (particle, iTween.Hash ("Scale", new Vector3 (1.5f, 1.5f, 1.5f), "islocal", true, "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "loopType", "none"));
+		iTween.ScaleTo (particle, iTween.Hash ("Scale", new Vector3 (0, 0, 0), "islocal", true, "time", 0.3f, "delay",0.5f,"easeType", iTween.EaseType.easeInOutCubic, "loopType", "none"));
+		iTween.MoveTo (particle, iTween.Hash ("y", particle.transform.localPosition.y + 600, "islocal", true, "time", 0.3f, "delay", 0.5f, "easeType", iTween.EaseType.easeInOutSine, "loopType", "none"));
 		yield return new WaitForSeconds(1f);
-		Destroy(parcle);
+		Destroy(particle);
 	}
 	//remove the repeat same element in list<StackDetail>;
 	public List<StackDetail> RemoveTheSameSD(List<StackDetail> sdList){
