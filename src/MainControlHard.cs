@@ -117,7 +117,7 @@ public class MainControlHard : MonoBehaviour{
 	private UISprite[][] faildetailArray = new UISprite[3][];
 	private List<StackDetail>[] faildetailListen=new List<StackDetail>[3];
 	private float passFloat;
-	private float point1 = 315f;
+	private float standbyPoint = 315f;
 	private GameObject failcycle;
 	private GameObject bonusline;
 	
@@ -137,8 +137,8 @@ public class MainControlHard : MonoBehaviour{
 			return tempint;
 		}
 	}
-	//the standByPoint by mode
-	private float point2 {
+	//the drop point by mode, where a group leaves standby and starts to fall
+	private float dropPoint {
 		get{
 			float tempfloat=0.0f;
 			if(normalBool&&!hardBool)
@@ -152,7 +152,7 @@ public class MainControlHard : MonoBehaviour{
 		}
 	}
 	//the end point by mode
-	private float point3 {
+	private float endPoint {
 		get{
 			float tempfloat=0.0f;
 			if(normalBool&&!hardBool)
@@ -241,7 +241,7 @@ public class MainControlHard : MonoBehaviour{
 		// speedLevel 0: (615-315) / ((2335-615)/25) - 0.5 = 300 / 68.8 - 0.5 ≈ 3.86 s. Hard at
 		// speedLevel 0: 255 / (1690/25) - 0.5 ≈ 3.27 s. A higher speedLevel shrinks the divisor 25
 		// - 4*speedLevel and so shortens the gap.
-		standupTimeMax = (point2 - point1) / (((point3 - point2) / (25f - 4 * speedLevel))) - passFloat;
+		standupTimeMax = (dropPoint - standbyPoint) / (((endPoint - dropPoint) / (25f - 4 * speedLevel))) - passFloat;
 		// Starts the timer just under the threshold, so the first Update with any deltaTime above
 		// 0.0001 releases the first group at once instead of after a full gap.
 		stackTime = standupTimeMax - 0.0001f;
@@ -337,9 +337,9 @@ public class MainControlHard : MonoBehaviour{
 		if (isgoing) {
 			for (j = 0; j < groupNumber; j++) {
 				iTween.Resume (instanceArray [j]);
-				// Only groups that are released (not standby) and at or past point2 are moved by
+				// Only groups that are released (not standby) and at or past dropPoint are moved by
 				// hand. Before that, iTween tweens drive them.
-				if (instanceArray [j].transform.localPosition.y >= point2 && instanceArray [j].activeSelf && !instanceArray [j].GetComponent<TileCondition> ().isStandBy) {
+				if (instanceArray [j].transform.localPosition.y >= dropPoint && instanceArray [j].activeSelf && !instanceArray [j].GetComponent<TileCondition> ().isStandBy) {
 					instanceArray [j].transform.Translate (moveUpdate * Time.deltaTime * moveSpeed);
 				}
 			}
@@ -358,7 +358,7 @@ public class MainControlHard : MonoBehaviour{
 		// m is never reset, so each group enters showList at most once. Groups are scanned from
 		// the first index not yet added.
 		for (l = m; l < groupNumber; l++) {
-			if (instanceArray [l].transform.localPosition.y > point2) {
+			if (instanceArray [l].transform.localPosition.y > dropPoint) {
 				showList.Add (instanceArray[l],instanceArray[l].GetComponent<TileCondition>().listListen);
 				m++;
 			}
@@ -368,8 +368,8 @@ public class MainControlHard : MonoBehaviour{
 	void IsGoing(){
 		if (isgoing) {
 			stackTime += Time.deltaTime;
-			// Each expiry starts both tweens together. The group in standby moves down to point2,
-			// and the next one moves into standby at point1.
+			// Each expiry starts both tweens together. The group in standby moves down to dropPoint,
+			// and the next one moves into standby at standbyPoint.
 			if (stackTime > standupTimeMax) {	
 					stackTime = 0;
 					StartCoroutine (StandByToGo());
@@ -387,10 +387,10 @@ public class MainControlHard : MonoBehaviour{
 
 	IEnumerator StandByToGo(){
 		// showNumber only advances after the tween time has passed, so the group keeps isStandBy
-		// until it has reached point2.
+		// until it has reached dropPoint.
 		if (showNumber < groupNumber) {
 			instanceArray [showNumber].SetActive (true);
-			iTween.MoveTo (instanceArray [showNumber], iTween.Hash ("y", point2, "islocal", true, "time", passFloat, "easeType", iTween.EaseType.easeInQuint, "loopType", "none"));
+			iTween.MoveTo (instanceArray [showNumber], iTween.Hash ("y", dropPoint, "islocal", true, "time", passFloat, "easeType", iTween.EaseType.easeInQuint, "loopType", "none"));
 			yield return new WaitForSeconds(passFloat);
 			GetComponent<AudioSource>().PlayOneShot(standbySound);
 			GetComponent<AudioSource>().pitch=1;
@@ -399,10 +399,10 @@ public class MainControlHard : MonoBehaviour{
 		}
 	}
     IEnumerator MoveToStandBy(){
-		// standbyNumber starts at 1 because group 0 goes straight from the ready area to point2.
+		// standbyNumber starts at 1 because group 0 goes straight from the ready area to dropPoint.
 		if (standbyNumber < groupNumber) {
 			instanceArray [standbyNumber].SetActive (true);
-			iTween.MoveTo (instanceArray [standbyNumber], iTween.Hash ("y", point1, "islocal", true, "time", passFloat, "easeType", iTween.EaseType.easeInQuint, "loopType", "none"));
+			iTween.MoveTo (instanceArray [standbyNumber], iTween.Hash ("y", standbyPoint, "islocal", true, "time", passFloat, "easeType", iTween.EaseType.easeInQuint, "loopType", "none"));
 			yield return new WaitForSeconds(passFloat);
 			standbyNumber++;
 		}
