@@ -80,11 +80,7 @@ public class MainControlHard : MonoBehaviour{
 	private bool isbonusRun;//judge the bonus run is starting. if is true, stop the other runs.
 	private float runtime; // the time value
 	private float remaintime; // the surplus of the time value.
-	private int i;
-	private int j;
-	private int k;
-	private int l;
-	private int m;
+	private int listedNumber;
 
 	private string dateAndTimeVar; //Save The date of player finished pattern.
 	private UILabel runtimeLabel;
@@ -335,7 +331,7 @@ public class MainControlHard : MonoBehaviour{
 			isgoing = true;
 		}
 		if (isgoing) {
-			for (j = 0; j < groupNumber; j++) {
+			for (int j = 0; j < groupNumber; j++) {
 				iTween.Resume (instanceArray [j]);
 				// Only groups that are released (not standby) and at or past dropPoint are moved by
 				// hand. Before that, iTween tweens drive them.
@@ -355,12 +351,12 @@ public class MainControlHard : MonoBehaviour{
 		}
 	}
 	void AddToSHowList(){
-		// m is never reset, so each group enters showList at most once. Groups are scanned from
+		// listedNumber is never reset, so each group enters showList at most once. Groups are scanned from
 		// the first index not yet added.
-		for (l = m; l < groupNumber; l++) {
+		for (int l = listedNumber; l < groupNumber; l++) {
 			if (instanceArray [l].transform.localPosition.y > dropPoint) {
 				showList.Add (instanceArray[l],instanceArray[l].GetComponent<TileCondition>().listListen);
-				m++;
+				listedNumber++;
 			}
 		}
 	}
@@ -415,7 +411,7 @@ public class MainControlHard : MonoBehaviour{
 
 		missnumberText.text=missgroupNumber.ToString() + "/3";
 		stageNumber.text=(groupNumber-showNumber).ToString();
-		for (i=0; i < groupNumber; i++) {
+		for (int i=0; i < groupNumber; i++) {
 			if(instanceArray[i].activeSelf&&!instanceArray[i].GetComponent<TileCondition>().isStandBy)
 			{
 				// A group past goalPoint is a miss. Its tiles and waited-for tiles are stored
@@ -544,16 +540,16 @@ public class MainControlHard : MonoBehaviour{
 	void ShowMissDetail(){
 		// The failed table has two slots per miss (the group, then its waited-for tiles), six in
 		// all for three misses. Slots beyond the misses are hidden.
-		for (j = missgroupNumber*2; j < 6; j++) {
+		for (int j = missgroupNumber*2; j < 6; j++) {
 			failedTable.GetComponent<failedposition> ().failedTran [j].gameObject.SetActive (false);
 		}
 		failMenu.GetComponent<TweenScale> ().enabled = true;
-		for (i = 0; i < missgroupNumber; i++) {
+		for (int i = 0; i < missgroupNumber; i++) {
 			GameObject[] tempFailedGameObject=new GameObject[2];
 			// showFailed is indexed by tile count minus one, so a group of n tiles uses prefab
 			// n-1.
 			tempFailedGameObject[0]=Instantiate(showFailed[faildetailArray[i].Length-1]);
-			for(k=0;k<faildetailArray[i].Length;k++){
+			for(int k=0;k<faildetailArray[i].Length;k++){
 				tempFailedGameObject[0].GetComponent<stacktiledetail>().tiles[k].spriteName=faildetailArray[i][k].spriteName;
 			}
 
@@ -575,10 +571,10 @@ public class MainControlHard : MonoBehaviour{
 			// row.
 			tempFailedGameObject[1].GetComponent<UIGrid>().cellWidth=220;
 			StackDetail[] tempsdArray=faildetailListen[i].ToArray();
-			for(k=0;k<tempsdArray.Length;k++){
+			for(int k=0;k<tempsdArray.Length;k++){
 				tempFailedGameObject[1].GetComponent<stacktiledetail>().tiles[k].spriteName=tempsdArray[k].nameAndNum;
 			}
-			for(l=0;l<2;l++){
+			for(int l=0;l<2;l++){
 				tempFailedGameObject[l].transform.parent=failedTable.GetComponent<failedposition>().failedTran[i*2+l];
 				tempFailedGameObject[l].transform.localPosition=new Vector3(48,0,0);
 				tempFailedGameObject[l].gameObject.layer=tempFailedGameObject[l].transform.parent.gameObject.layer;
