@@ -244,26 +244,26 @@ public class LevelManage : MonoBehaviour {
 
 	public int isPass {get {
 			int passValue = 0;
-			string passString = "levelPass"+levelValue.ToString();
-			if(PlayerPrefs.HasKey(passString)) {
-				passValue = PlayerPrefs.GetInt(passString);
+			string passKey = "levelPass"+levelValue.ToString();
+			if(PlayerPrefs.HasKey(passKey)) {
+				passValue = PlayerPrefs.GetInt(passKey);
 			}else {
 				passValue = 0;
 			}
 			// Level 0 holds both practice buttons, which keep separate pass keys; a key that is
 			// present overrides the shared levelPass0 value.
 			if(levelValue == 0){
-				string ispass = string.Empty;
+				string practiceKey = string.Empty;
 				if(isnormalPractice && !ishardPractice){
-					ispass = "levelPass0normal";
-					if(PlayerPrefs.HasKey(ispass)) {
-						passValue = PlayerPrefs.GetInt(ispass);
+					practiceKey = "levelPass0normal";
+					if(PlayerPrefs.HasKey(practiceKey)) {
+						passValue = PlayerPrefs.GetInt(practiceKey);
 					}
 				}
 				if(!isnormalPractice && ishardPractice){
-					ispass = "levelPass0hard";
-					if(PlayerPrefs.HasKey(ispass)) {
-						passValue = PlayerPrefs.GetInt(ispass);
+					practiceKey = "levelPass0hard";
+					if(PlayerPrefs.HasKey(practiceKey)) {
+						passValue = PlayerPrefs.GetInt(practiceKey);
 					}
 				}
 			}
@@ -272,16 +272,16 @@ public class LevelManage : MonoBehaviour {
 	}
 	
 	public int isOpen {get {
-			int passValue = 0;
+			int openValue = 0;
 			// The -5 level is open unless a saved levelOpen-5 key says otherwise.
 			if(levelValue == -5){
-				passValue = 1;
+				openValue = 1;
 			}
-			string passString = "levelOpen"+levelValue.ToString();
-			if(PlayerPrefs.HasKey(passString)) {
-				passValue = PlayerPrefs.GetInt(passString);
+			string openKey = "levelOpen"+levelValue.ToString();
+			if(PlayerPrefs.HasKey(openKey)) {
+				openValue = PlayerPrefs.GetInt(openKey);
 			}
-			return passValue;
+			return openValue;
 		}
 	}
 }
