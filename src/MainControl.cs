@@ -357,7 +357,7 @@ public class MainControl : MonoBehaviour
 			// easytileLength indexes GroupTiles, which holds 5 prefabs. It must stay between 0 and
 			// 4, which matches the labels in ShowLevel.
 			tempObject[j] = Instantiate(GroupTiles[easytileLength]) ;
-			// This retries until FindCruuect yields at least one listened tile. A prefab that can
+			// This retries until FindCorrect yields at least one listened tile. A prefab that can
 			// never produce one would hang Awake.
 			while(true)
 			{
@@ -369,7 +369,7 @@ public class MainControl : MonoBehaviour
 				
 				tempObject[j].GetComponent<TileCondition>().tileChange = typeTile ;
 				// find qualified tiles
-				tempObject[j].GetComponent<TileCondition>().FindCruuect() ;
+				tempObject[j].GetComponent<TileCondition>().FindCorrect() ;
 				
 				tempObject[j].layer = containerReady.layer ;
 				tempObject[j].transform.parent = containerReady.transform ;

@@ -45,7 +45,7 @@ public class MainControlHard : MonoBehaviour{
 	public static int groupNumber; // the group number of show the tile.
 
 
-	//private property to find cruuect tile.
+	//private property to find correct tile.
 	private Ray cameraRay; //create a ray to get the touch object;
 	private RaycastHit tileHit; //create a raycast to get the message of hit;
 	private Touch touch;
@@ -58,7 +58,7 @@ public class MainControlHard : MonoBehaviour{
 	//the tile type of board, it will effect the properties of  tiles on the board.
 	public int typeTile;
 	public int Interval;    //Define the interval time in number.
-	//MainControlHardly Setting
+	//MainControlHard Setting
 	public  static bool isgoing;
 	//UILabel
 	public UILabel missnumberText;
@@ -308,7 +308,7 @@ public class MainControlHard : MonoBehaviour{
 		TouchTile ();
 		IsGoing ();
 		StandByTile ();
-		AddToSHowList();
+		AddToShowList();
 		ContainStepByStep ();
 		// Clearing isgoing here makes each end check start its coroutine only once. The fail check
 		// comes first, so a frame that meets both conditions ends as a fail.
@@ -350,7 +350,7 @@ public class MainControlHard : MonoBehaviour{
 			}
 		}
 	}
-	void AddToSHowList(){
+	void AddToShowList(){
 		// listedNumber is never reset, so each group enters showList at most once. Groups are scanned from
 		// the first index not yet added.
 		for (int l = listedNumber; l < groupNumber; l++) {
@@ -403,7 +403,7 @@ public class MainControlHard : MonoBehaviour{
 			standbyNumber++;
 		}
 	}
-	IEnumerator RushTIme(){
+	IEnumerator RushTime(){
 		yield return null;
 	}
 	//the miss checker and reduce the number of missingnumbertext and update the stage number.
@@ -731,11 +731,11 @@ public class MainControlHard : MonoBehaviour{
 			// not pile up.
 			do{
 				instanceArray [i].GetComponent<TileCondition> ().specialMode=false;
-				instanceArray [i].GetComponent<TileCondition> ().listUnion.Clear(); // clear the value of listunion in MainControlHardly
-				instanceArray [i].GetComponent<TileCondition> ().listListen.Clear(); // clear the value of listlisten in MainControlHardly
+				instanceArray [i].GetComponent<TileCondition> ().listUnion.Clear(); // clear the value of listunion in MainControlHard
+				instanceArray [i].GetComponent<TileCondition> ().listListen.Clear(); // clear the value of listlisten in MainControlHard
 				instanceArray [i].GetComponent<TileCondition> ().achievePoint=200;
 				instanceArray [i].GetComponent<TileCondition> ().tileChange=typeTile;
-				instanceArray [i].GetComponent<TileCondition> ().FindCruuect();
+				instanceArray [i].GetComponent<TileCondition> ().FindCorrect();
 				instanceArray[i].layer=containerReady.layer;
 				instanceArray [i].transform.parent = containerReady.transform;
 			}while(instanceArray [i].GetComponent<TileCondition> ().listListen.Count < minlistenAmount || instanceArray [i].GetComponent<TileCondition> ().listListen.Count > maxlistenAmount);
@@ -789,7 +789,7 @@ public class MainControlHard : MonoBehaviour{
 		yield return new WaitForSeconds (0.3f);
 		miss.gameObject.SetActive (false);
 	}
-	//delete the listenlist from MainControlHardy.showlist;
+	//delete the listenlist from MainControlHard.showlist;
 	public void DeleteListCombo(List<StackDetail> sdlist){
 		List<StackDetail> tempsdlist=new List<StackDetail>();
 		foreach(List<StackDetail> list in showList.Values){

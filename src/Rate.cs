@@ -7,13 +7,13 @@ public class Rate : MonoBehaviour {
 	
 	void OnClick() {
 		GetComponent<AudioSource>().PlayOneShot(audioSource);
-		StartCoroutine (WaitTWEEN());
+		StartCoroutine (OpenStorePage());
 	}
 	
 	/// <summary>
 	/// The short wait lets the click sound start before the store page takes focus.
 	/// </summary>
-	IEnumerator WaitTWEEN() {
+	IEnumerator OpenStorePage() {
 		yield return new WaitForSeconds (0.2f);
 		Application.OpenURL("market://details?id=com.weldanix.mahjong.array.android");
 	}

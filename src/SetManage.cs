@@ -77,8 +77,8 @@ public class SetManage : MonoBehaviour {
 			levelManageObject [i].GetComponent<LevelManage> ().speedLevel = levelManageSum [i, 3]; // speed 
 			levelManageObject [i].GetComponent<LevelManage> ().bonustimeLevel = levelManageSum [i, 4]; // bonus
 			levelManageObject [i].GetComponent<LevelManage> ().punishtimeLevel = levelManageSum [i, 5]; // PUNISH
-			levelManageObject [i].GetComponent<LevelManage> ().minLength = levelManageSum [i, 6]; // LengthW
-			levelManageObject [i].GetComponent<LevelManage> ().maxLength = levelManageSum [i, 7]; // lengthWIDTH
+			levelManageObject [i].GetComponent<LevelManage> ().minLength = levelManageSum [i, 6]; // min length
+			levelManageObject [i].GetComponent<LevelManage> ().maxLength = levelManageSum [i, 7]; // max length
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// One group of tiles. FindCruuect deals a complete set of melds less one tile and lists the tiles
+/// One group of tiles. FindCorrect deals a complete set of melds less one tile and lists the tiles
 /// that complete it again; CheckTheSameAchieve names the patterns of a 13-tile group.
 /// </summary>
 public class TileCondition : MonoBehaviour {
@@ -31,7 +31,7 @@ public class TileCondition : MonoBehaviour {
 	static string[] patternName = new string[]{"AllHonors", "FullFlush", "AllPungs", "HalfFlush"};
 	static int[] patternRank = new int[]{11, 22, 49, 50};
 
-	public void FindCruuect () {
+	public void FindCorrect () {
 		String1 = string.Empty;
 		String2 = string.Empty;
 		String3 = string.Empty;

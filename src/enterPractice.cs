@@ -12,14 +12,14 @@ public class enterPractice : MonoBehaviour {
         // normal pitch.
         GetComponent<AudioSource>().PlayOneShot(clickSound);
         GetComponent<AudioSource>().pitch = 1;
-        StartCoroutine(onclick());
+        StartCoroutine(OnClickEnter());
     }
 
     /// <summary>
     /// The click gets 0.5 s before the fade starts and 1.5 s more before the scene changes, 2 s in
     /// all.
     /// </summary>
-    IEnumerator onclick()
+    IEnumerator OnClickEnter()
     {
         yield return new WaitForSeconds(0.5f);
         tweenFilter.GetComponent<TweenColor>().enabled = true;

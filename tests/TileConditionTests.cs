@@ -30,7 +30,7 @@ public class TileConditionTests {
 		foreach (int size in new[] { 2, 4, 7, 10, 13 }) {
 			for (int i = 0; i < 200; i++) {
 				TileCondition group = Group(size, i % 2 == 0 ? 1 : 4);
-				group.FindCruuect();
+				group.FindCorrect();
 				List<string> tiles = group.listUnion.Select(sd => sd.nameAndNum).ToList();
 				Assert.Equal(size, tiles.Count);
 				Assert.All(tiles.GroupBy(t => t), same => Assert.True(same.Count() <= 4));
@@ -62,7 +62,7 @@ public class TileConditionTests {
 		List<TileCondition> special = new List<TileCondition>();
 		for (int i = 0; i < 300; i++) {
 			TileCondition group = Group(13, 4);
-			group.FindCruuect();
+			group.FindCorrect();
 			if (group.specialMode) {
 				special.Add(group);
 			}
