@@ -318,16 +318,16 @@ public class MainControl : MonoBehaviour
 		yield return new WaitForSeconds(1.7f) ;
 		
 		// open next level
-		string nextLevelPass = "levelPass";
+		string levelPass = "levelPass";
 		// On completion, levelPass{n} and levelOpen{n+1} are both stored as 1. For example, with
 		// levelValue 3 the keys are levelPass3 and levelOpen4.
 		string nextLevelOpen = "levelOpen";
-		nextLevelPass += levelValue.ToString() ;
+		levelPass += levelValue.ToString() ;
 		nextLevelOpen += (levelValue+1).ToString() ;
-		Debug.Log("tempString :" + nextLevelPass) ;
+		Debug.Log("tempString :" + levelPass) ;
 		Debug.Log("tempString1 :" + nextLevelOpen) ;
 		int openvalue = 1 ;
-		PlayerPrefs.SetInt(nextLevelPass,openvalue) ;
+		PlayerPrefs.SetInt(levelPass,openvalue) ;
 		PlayerPrefs.SetInt(nextLevelOpen,openvalue) ;
 		
 		Application.LoadLevel("MainScene") ;
